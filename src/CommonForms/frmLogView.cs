@@ -9,6 +9,7 @@ using Solrenor.Config;
 using Solrenor.Controls;
 using ResHelpers;
 using Extensions;
+using ListViewSorter;
 using System.Diagnostics;
 using ApplicationBranding;
 

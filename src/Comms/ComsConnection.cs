@@ -21,6 +21,8 @@ namespace Comms
         PASSWORD_CHANGE = 10 + 1,
         UNIMPLEMENTED = 11 + 1,
         RETRY = 12 + 1,
+        OK = SUCCESS,
+        Pass = SUCCESS,
     }
 
     /// <summary>

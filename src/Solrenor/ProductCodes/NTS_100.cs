@@ -67,10 +67,10 @@ namespace Solrenor.ProductCodes
             var plist = GetPortsInfo(config);
 
             // Indexes 0 to 3 match GetPortsInfo order: input, output, antenna relay, sync relay.
-            ret.Add(new PulseInputPort(plist[0].ToString(), config, change, isFiberSlave));
+            ret.Add(new PulseInputPort(plist[0].ToString(), config, change, isFiberSlave, 1));
             ret.Add(config.ContainsKey("output.type.1")
                         ? (UserTabControl) new PulsePort(plist[1].ToString(), config, change)
-                        : new DCLSIrigPort(plist[1].ToString(), config, change));
+                        : new DCLSIrigPort(plist[1].ToString(), config, change, 1));
 
             ret.Add(new AlarmNoConfigPort(plist[2].ToString(), config, change, UserTabControl.AlarmType.antenna_fail));
             ret.Add(new AlarmNoConfigPort(plist[3].ToString(), config, change, UserTabControl.AlarmType.non_holdover));

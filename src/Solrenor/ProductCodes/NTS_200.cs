@@ -75,10 +75,10 @@ namespace Solrenor.ProductCodes
 
             // Indexes 0 to 5 follow the order GetPortsInfo adds ports: input, output, then the
             // four relays; reordering either method breaks the pairing.
-            ret.Add(new PulseInputPort(plist[0].ToString(), config, change, isFiberSlave));
+            ret.Add(new PulseInputPort(plist[0].ToString(), config, change, isFiberSlave, 1));
             ret.Add(config.ContainsKey("output.type.1")
                         ? (UserTabControl) new PulsePort(plist[1].ToString(), config, change)
-                        : new DCLSIrigPort(plist[1].ToString(), config, change));
+                        : new DCLSIrigPort(plist[1].ToString(), config, change, 1));
 
             // Each relay page gets the alarm type that matches the relay description at the same
             // index.

@@ -7,7 +7,6 @@ using Extensions;
 using Solrenor.ProductCodes;
 using System.Drawing;
 using ExtensionMethods;
-using Comms.Solrenor.Comms;
 using ResHelpers;
 using System.ComponentModel;
 using ConfigToolII.Config;

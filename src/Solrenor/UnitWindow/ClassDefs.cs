@@ -81,7 +81,7 @@ namespace Solrenor.UnitWindow
         }
 
         // static allocation
-        public UserElement(UserTabControl.NewDispatcher Dispatcher, UserTabControl.NewFetcher Fetcher, string[] VariableNames, Control[] controls)
+        public UserElement(UserTabControl.NewDispatcher Dispatcher, UserTabControl.NewFetcher Fetcher, string[] VariableNames, params Control[] controls)
         {
             NewDispatcher = Dispatcher;
             NewFetcher = Fetcher;

@@ -82,7 +82,7 @@ namespace Solrenor.UnitWindow
             if (toolConfig.TryGetValue("snmp.sysDescr", out elem))
             {
                 var pdb = new ClockConnectionInfo.NewVersionBreakdown(elem.String);
-                int? netVersion = pdb.netVersion;
+                uint? netVersion = pdb.netVersion;
             }
             if (toolConfig.ContainsKey("MaxSats"))
                 maxChannels = toolConfig["MaxSats"].Int32;

@@ -334,7 +334,7 @@ namespace Solrenor.UnitWindow
             //
             UserElement myDynamicVariables = MyDynamicElements["SatVisibility"];
 
-            if (toolConfig.MaximumAccess(myDynamicVariables.VariableNames) == Access.None)
+            if (toolConfig.MaximumAccess(myDynamicVariables.VariableNames) == KAV.KavElement.AccessType.None)
             {
                 rbLive.Enabled = false;
                 rbStatistics.Enabled = false;

@@ -205,7 +205,7 @@ namespace Solrenor.UnitWindow
         public override bool CanShow()
         {
             KavElement ele;
-            return toolConfig.TryGetValue(CanBeVisableString, out ele) && ele.Access != AccessRights.None;
+            return toolConfig.TryGetValue(CanBeVisableString, out ele) && ele.Access != KavElement.AccessType.None;
         }
 
         /// <summary>

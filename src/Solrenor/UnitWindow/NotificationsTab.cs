@@ -87,7 +87,7 @@ namespace Solrenor.UnitWindow {
 		public override bool CanShow() {
 			KAV.KavElement e;
 			return toolConfig.TryGetValue(CanBeVisableString, out e) &&
-				e.Access != KAV.KavElement.Qualifier.Forbidden;
+				e.Access != KAV.KavElement.AccessType.None;
 		}
 
 		#endregion

@@ -313,7 +313,7 @@ namespace Solrenor.UnitWindow
             // The second variable, "ntp.md5_auth", drives whether the key controls are shown. This
             // check is skipped when the element is hidden by access rights, so it cannot reveal
             // them.
-            if (me.AccessRights[0] != UserElement.ElementSetting.Hidden)
+            if (me.AccessRights[0] != KAV.KavElement.AccessType.None)
             {
                 if (me.VariableNames.Length > 1 && NewData.TryGetValue(me.VariableNames[1], out ele))
                 {

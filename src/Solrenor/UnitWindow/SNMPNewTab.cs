@@ -140,7 +140,7 @@ namespace Solrenor.UnitWindow
             KavElement ke;
             // The tab is shown only when the subdevice's authenticated-access entry exists and is
             // not marked hidden.
-            return (toolConfig.TryGetValue(CanBeVisableString, out ke) && ke.Access != IsAccess.Hidden);
+            return (toolConfig.TryGetValue(CanBeVisableString, out ke) && ke.Access != KAV.KavElement.AccessType.None);
         }
 
         /// <summary>

@@ -22,7 +22,9 @@ namespace Solrenor.UnitWindow
             IRIGB_ALT_MM,
             STRING,
             IRIGB_AM,
-            IRIGB_ALT_AM
+            IRIGB_ALT_AM,
+            AC,
+            DC
         };
 
         protected bool isAM;

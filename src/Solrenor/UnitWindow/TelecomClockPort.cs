@@ -52,12 +52,12 @@ namespace Solrenor.UnitWindow
                 case TelecomPort.T1J1E1.J1_Mode:
                     // Controls whose access is Never stay hidden; the mode change only swaps
                     // visibility for boxes that may be shown.
-                    if (base.MyStaticElements["cbFreq1"].AccessRights[0] != Access.Never)
+                    if (base.MyStaticElements["cbFreq1"].AccessRights[0] != KAV.KavElement.AccessType.None)
                     {
                         this.cbFreq1_T1J1.Visible = true;
                         this.cbFreq1_E1.Visible = false;
                     }
-                    if (base.MyStaticElements["cbFreq2"].AccessRights[0] != Access.Never)
+                    if (base.MyStaticElements["cbFreq2"].AccessRights[0] != KAV.KavElement.AccessType.None)
                     {
                         this.cbFreq2_T1J1.Visible = true;
                         this.cbFreq2_E1.Visible = false;
@@ -70,12 +70,12 @@ namespace Solrenor.UnitWindow
                     break;
 
                 case TelecomPort.T1J1E1.E1_Mode:
-                    if (base.MyStaticElements["cbFreq1"].AccessRights[0] != Access.Never)
+                    if (base.MyStaticElements["cbFreq1"].AccessRights[0] != KAV.KavElement.AccessType.None)
                     {
                         this.cbFreq1_E1.Visible = true;
                         this.cbFreq1_T1J1.Visible = false;
                     }
-                    if (base.MyStaticElements["cbFreq2"].AccessRights[0] != Access.Never)
+                    if (base.MyStaticElements["cbFreq2"].AccessRights[0] != KAV.KavElement.AccessType.None)
                     {
                         this.cbFreq2_E1.Visible = true;
                         this.cbFreq2_T1J1.Visible = false;

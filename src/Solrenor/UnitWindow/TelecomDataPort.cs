@@ -140,16 +140,16 @@ namespace Solrenor.UnitWindow {
             modeT1J1E1 = mode;
             // Sections whose first access right is Na are left untouched, so their controls keep
             // their designer visibility.
-            if (MyStaticElements["cbFormat"].AccessRights[0] != UserAccess.Na) {
+            if (MyStaticElements["cbFormat"].AccessRights[0] != KAV.KavElement.AccessType.None) {
                 Format_T1J1E1(mode);
             }
-            if (MyStaticElements["cbEncoding"].AccessRights[0] != UserAccess.Na) {
+            if (MyStaticElements["cbEncoding"].AccessRights[0] != KAV.KavElement.AccessType.None) {
                 Encoding_T1J1E1(mode);
             }
-            if (MyStaticElements["cbWaveform"].AccessRights[0] != UserAccess.Na) {
+            if (MyStaticElements["cbWaveform"].AccessRights[0] != KAV.KavElement.AccessType.None) {
                 Waveform_T1J1E1(mode);
             }
-            if (MyStaticElements["cbImpedance"].AccessRights[0] != UserAccess.Na) {
+            if (MyStaticElements["cbImpedance"].AccessRights[0] != KAV.KavElement.AccessType.None) {
                 Impedance_T1J1E1(mode);
             }
         }
@@ -299,7 +299,7 @@ namespace Solrenor.UnitWindow {
 
         internal void cbLongHaulChanged(object sender, EventArgs e) {
             base.cbCheckedChanged(sender, e);
-            if (MyStaticElements["cbWaveform"].AccessRights[0] != UserAccess.Na) {
+            if (MyStaticElements["cbWaveform"].AccessRights[0] != KAV.KavElement.AccessType.None) {
                 // Toggling long haul swaps which T1 waveform box is visible, using the stored
                 // mode.
                 Waveform_T1J1E1(modeT1J1E1);

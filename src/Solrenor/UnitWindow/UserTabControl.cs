@@ -135,7 +135,7 @@ namespace Solrenor.UnitWindow
             else return null;
         }
 
-        public List<T> FindTabs<T>(string name) where T : UserTabControl
+        public List<T> FindTabs<T>(string name = null) where T : UserTabControl
         {
             Control me = Parent;
             while (me != null && !(me is UnitWind)) me = me.Parent;

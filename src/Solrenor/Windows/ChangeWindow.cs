@@ -16,6 +16,7 @@ using KAV;
 
 namespace Solrenor.Windows
 {
+    using PrintSections = List<KeyValuePair<string, List<PrintItem>>>;
     internal partial class ChangeWindow : Form
     {
         private ObjectMetadata metaData;
@@ -284,7 +285,7 @@ namespace Solrenor.Windows
 
             // An empty report still gets one line saying there are no actionable changes.
             if (changes.Count == 0)
-                changes.Add(new PrintItem(ResHelpers.R.S("window.change_window.value.no_actionable_changes", "No actionable changes present."), null));
+                changes.Add(new PrintItem(ResHelpers.R.S("window.change_window.value.no_actionable_changes", "No actionable changes present."), (string)null));
 
 
             s.Add(new KeyValuePair<string, List<PrintItem>>(ResHelpers.R.S("window.change_window.report_section.changes", "Changes"), changes));

@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Threading;
 using System.Windows.Forms;
-using Solrenor.Comms;
+using Comms;
 using ApplicationBranding;
 using ResHelpers;
 
