@@ -510,7 +510,8 @@ namespace ValvaVia
                     KavSet header = new KavSet(new [] { "system.model",
                         "system.product_code",
                         "system.version",
-                        "system.description" });
+                        "system.description",
+                        "system.path" });
                     // Non-seekable streams are skipped because LoadOfflineConfig may rewind the
                     // stream.
                     if (strOffline.CanSeek)
