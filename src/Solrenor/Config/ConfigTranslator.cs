@@ -236,7 +236,7 @@ namespace Solrenor.Config
         /// </summary>
         public void groupChanges(List<ChangeDescription> descriptions, bool headings)
         {
-            var sorted = descriptions.Where(x => x.state != ChangeState.HEADING).OrderBy(x => x.order).ToList();
+            var sorted = descriptions.Where(x => x.state != ChangeState.HEADING).OrderBy(x => x.order).ThenBy(x => x.key, StringComparer.Ordinal).ToList();
             descriptions.Clear();
             ulong group = ulong.MaxValue;
             foreach (ChangeDescription d in sorted)
@@ -275,7 +275,7 @@ namespace Solrenor.Config
         public List<PrintItem> printSettings(IEnumerable<string> keys, KavSet config, SortedSet<string> processed)
         {
             var ret = new List<PrintItem>();
-            foreach (string key in keys.ToList().OrderBy(order))
+            foreach (string key in keys.ToList().OrderBy(order).ThenBy(x => x, StringComparer.Ordinal))
             {
                 if (processed != null && !processed.Add(key)) continue;
                 PrintItem item = print(config, key);

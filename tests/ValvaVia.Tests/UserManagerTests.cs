@@ -1,0 +1,147 @@
+using System.Linq;
+using KAV;
+using Solrenor.Config;
+using Xunit;
+
+namespace ValvaVia.Tests
+{
+    public class UserManagerTests
+    {
+        // Four user slots (admin in admins, bob in operators), three group slots (one free); the
+        // logged-in user is admin.
+        static KavSet Config(KavElement.AccessType access = KavElement.AccessType.ReadWrite)
+        {
+            var c = new KavSet();
+            string[] users = { "admin", "bob", "", "" };
+            uint[] groupOf = { 1, 2, 0, 0 };
+            for (int i = 1; i <= 4; i++)
+            {
+                c.Set("user.name." + i, users[i - 1]);
+                c.Set("user.group." + i, groupOf[i - 1]);
+                c.Set("user.auth_protocol." + i, "1.3.6.1.6.3.10.1.1.3");
+                c.Set("user.priv_protocol." + i, "1.3.6.1.6.3.10.1.2.4");
+                c.Set("user.must_change_password." + i, false);
+                c.SetAccess("user.name." + i, access);
+            }
+            string[] groups = { "admins", "operators", "" };
+            for (int i = 1; i <= 3; i++)
+            {
+                c.Set("group.name." + i, groups[i - 1]);
+                c.SetAccess("group.name." + i, access);
+            }
+            c.Set("user.own.name", "admin");
+            c.Set("user.own.group", "admins");
+            return c;
+        }
+
+        static UserManager Manager(KavSet c)
+        {
+            var m = new UserManager();
+            m.fromConfig(c, true, false);
+            return m;
+        }
+
+        [Fact]
+        public void AddChecksNameGroupAndSpaceAndForcesAPasswordChange()
+        {
+            var c = Config();
+            var m = Manager(c);
+            Assert.Equal(UserManager.Error.NameInUse, m.addUser("operators", "bob"));
+            Assert.Equal(UserManager.Error.NotFound, m.addUser("nobody", "carol"));
+            Assert.Equal(UserManager.Error.InvalidName, m.addUser("operators", " carol"));
+            Assert.Equal(UserManager.Error.NoError, m.addUser("operators", "carol"));
+            Assert.Equal(new[] { "bob", "carol" }, m.getNames()["operators"]);
+            Assert.Equal("carol", c["user.name.3"].String);
+            Assert.True(m.user("carol").PasswordChangeForced);
+            Assert.True(c["user.must_change_password.3"].Bool);
+
+            Assert.Equal(UserManager.Error.NoError, m.addGroup("guests"));
+            Assert.False(m.CanAddGroup);
+            Assert.Equal(UserManager.Error.NoError, m.addUser("guests", "dave"));
+            Assert.False(m.CanAddUser);
+            Assert.Equal(UserManager.Error.NoSpace, m.addUser("guests", "eve"));
+        }
+
+        [Fact]
+        public void MoveAndDeleteKeepTheOwnAccountAndNonEmptyGroups()
+        {
+            var c = Config();
+            var m = Manager(c);
+            Assert.Equal(UserManager.Error.OwnAccount, m.moveUser("admin", "operators"));
+            Assert.Equal(UserManager.Error.NotFound, m.moveUser("bob", "nowhere"));
+            Assert.Equal(UserManager.Error.NotEmpty, m.deleteGroup("operators"));
+            Assert.Equal(UserManager.Error.NoError, m.moveUser("bob", "admins"));
+            Assert.Equal(1, c["user.group.2"].Int32);
+            Assert.Equal(UserManager.Error.NoError, m.deleteGroup("operators"));
+            Assert.Equal("", c["group.name.2"].String);
+
+            m.user("bob").AuthPassword = "secret12";
+            Assert.Equal(UserManager.Error.OwnAccount, m.deleteUser("admin"));
+            Assert.Equal(UserManager.Error.OwnAccount, m.deleteGroup("admins"));
+            Assert.False(m.canDeleteUser("admin"));
+            Assert.Equal(UserManager.Error.NoError, m.deleteUser("bob"));
+            Assert.Null(m.user("bob"));
+            Assert.False(c.ContainsKey("user.admin.auth_password.2"));
+        }
+
+        [Fact]
+        public void RenameNeedsAFreeValidNameAndNotTheOwnAccount()
+        {
+            var m = Manager(Config());
+            var bob = m.user("bob");
+            Assert.False(m.canRenameUser(bob, "admin"));
+            Assert.False(m.canRenameUser(bob, ""));
+            Assert.True(m.canRenameUser(bob, "robert"));
+            Assert.False(m.canRenameUser(m.user("admin"), "root"));
+            Assert.False(m.canRenameGroup(m.group("operators"), "admins"));
+            Assert.True(m.canRenameGroup(m.group("operators"), "staff"));
+        }
+
+        [Fact]
+        public void ReadOnlyUsersCantBeChanged()
+        {
+            var m = Manager(Config(KavElement.AccessType.ReadOnly));
+            Assert.Equal(KavElement.AccessType.ReadOnly, m.Access);
+            Assert.False(m.CanAddUser);
+            Assert.Equal(UserManager.Error.NoAccess, m.addUser("operators", "carol"));
+            Assert.Equal(UserManager.Error.NoAccess, m.deleteUser("bob"));
+            Assert.False(m.canMoveUser("bob"));
+        }
+
+        [Fact]
+        public void ANewProtocolWithoutANewPasswordForcesAChange()
+        {
+            var c = Config();
+            var m = Manager(c);
+            var bob = m.user("bob");
+            Assert.False(bob.PasswordChangeForced);
+            bob.MustChangePassword = false;
+            bob.AuthIndex = 0;
+            Assert.True(bob.PasswordChangeForced);
+            Assert.True(bob.MustChangePassword);
+            bob.AuthPassword = "newpass1";
+            Assert.False(bob.PasswordChangeForced);
+            bob.MustChangePassword = false;
+            Assert.False(c["user.must_change_password.2"].Bool);
+            Assert.Equal("1.3.6.1.6.3.10.1.1.2", c["user.auth_protocol.2"].String);
+        }
+    }
+
+    public class PasswordPolicyTests
+    {
+        [Fact]
+        public void CheckHoldsLengthKindsAndUsername()
+        {
+            var c = new KavSet();
+            var p = new PasswordPolicy(c) { MinimumLength = 8, NOfFour = 3, CantContainUsername = true };
+            c.Set("system.security_policy.password.max_length", 12u);
+            Assert.NotNull(p.Check("Ab1!", "bob"));                 // too short
+            Assert.NotNull(p.Check("Abcdefgh1!xyz", "bob"));        // too long
+            Assert.NotNull(p.Check("abcdefgh1", "bob"));            // two kinds of three
+            Assert.NotNull(p.Check("xBob1234!", "bob"));            // holds the user name
+            Assert.Null(p.Check("Abcdefg1", "bob"));
+            Assert.Equal(8, c["system.security_policy.password.min_length"].Int32);
+            Assert.Equal(1, new PasswordPolicy(new KavSet()).PasswordCount);
+        }
+    }
+}
