@@ -61,14 +61,16 @@ namespace KAV
         /// <summary>
         /// Copies value, type, access, tag and constraints into an element of another set.
         /// </summary>
-        internal KavElement(KavSet owner, KavElement source)
+        internal KavElement Copy(KavSet newOwner)
         {
-            this.owner = owner;
-            value = source.value is byte[] ? ((byte[])source.value).Clone() : source.value;
-            baseType = source.baseType;
-            Access = source.Access;
-            Tag = source.Tag;
-            Constraints = source.Constraints;
+            return new KavElement(newOwner, null)
+            {
+                value = value is byte[] ? ((byte[])value).Clone() : value,
+                baseType = baseType,
+                Access = Access,
+                Tag = Tag,
+                Constraints = Constraints,
+            };
         }
 
         public AccessType Access { get; set; }

@@ -88,7 +88,7 @@ namespace KAV
         {
             lock (values)
             {
-                values.Add(name, new KavElement(this, value));
+                values.Add(name, value.Copy(this));
             }
             OnValueChanged(name);
         }
@@ -299,7 +299,7 @@ namespace KAV
             {
                 KavElement old;
                 changed = !values.TryGetValue(name, out old) || !old.SameValue(value);
-                values[name] = new KavElement(this, value);
+                values[name] = value.Copy(this);
             }
             if (changed) OnValueChanged(name);
         }
