@@ -26,7 +26,7 @@ namespace StandInClock
     class User
     {
         public string Name;
-        public string Group = "admin";
+        public int Group;
         public AuthenticationMethod Method = AuthenticationMethod.AUTH_SHA;
         public byte[] AuthKey;
         public byte[] PrivKey;
@@ -264,7 +264,6 @@ namespace StandInClock
                 PutIfHas("satellite.ephemeris." + i, up);
                 PutIfHas("satellite.status_flags." + i, up ? (i <= 6 ? 0x1Bu : 0x1Au) : 0u);
             }
-            PutIfHas("gps.status", searching ? 2 : 1);
             PutIfHas("gps.survey_progress", Math.Min(100, (int)t));
             PutIfHas("gps.position.latitude", 185400000 + (int)(200 * Math.Sin(t / 30)));
             PutIfHas("gps.position.longitude", -450000 + (int)(200 * Math.Cos(t / 30)));
