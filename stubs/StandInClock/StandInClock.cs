@@ -189,6 +189,10 @@ namespace StandInClock
             long now = (long)(DateTime.UtcNow - new DateTime(1970, 1, 1)).TotalSeconds;
             Log(0x8002, 0, BitConverter.GetBytes(now).Take(6).ToArray());
             Log(Tag("system.security_policy.flag", 0x0040), 0, BitConverter.GetBytes(insecure ? 1u : 0u));
+            foreach (var u in users)
+            {
+                Log(Tag("user.name." + u.Key, 0), 0, Encoding.UTF8.GetBytes(u.Value.Name));
+            }
             Put("system.security_policy.flag", insecure ? "1" : "0");
         }
 
