@@ -96,7 +96,14 @@ namespace Comms
                 byte[] data = req.ToArray();
                 foreach (IPEndPoint ep in eps)
                 {
-                    udp.Send(data, data.Length, ep);
+                    try
+                    {
+                        udp.Send(data, data.Length, ep);
+                    }
+                    catch (SocketException)
+                    {
+                        // No route to this address (e.g. no network for the broadcast): ask the others.
+                    }
                 }
                 Stopwatch sw = Stopwatch.StartNew();
                 while (sw.ElapsedMilliseconds < timeout)
