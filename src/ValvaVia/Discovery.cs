@@ -561,7 +561,7 @@ namespace ValvaVia
                                     if ((Control.ModifierKeys & Keys.Control) == 0)
                                     {
                                         // If this clock is already connected, bring that window to front.
-                                        editor = activeEditors.FirstOrDefault(x => x.MyDispatcher != null && x.MyDispatcher.Online && x.MyDispatcher.ConnectionInfo.Equals(info));
+                                        editor = activeEditors.FirstOrDefault(x => x.MyDispatcher != null && x.MyDispatcher.Online && x.MyDispatcher.ConnectionInfo.Equals(info.info));
                                         if (editor != null)
                                         {
                                             this.Invoke(new MethodInvoker(() =>
