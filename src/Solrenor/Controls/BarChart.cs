@@ -377,13 +377,13 @@ namespace Solrenor.Controls
 
                 // These assignments overwrite the shared colour fields, which therefore always
                 // reflect the last bar painted.
-                if (bar.myConstellation == (int)AdvNMEAParser.NavigationSystem.GLONASS)
+                if (bar.myConstellation == (int)Comms.GPSSatellite.Constellation.GLONASS)
                 {
                     GoodSigColor = GLONASS_GoodSigColor;
                     LowSigColor = GLONASS_LowSigColor;
                     NotUsedColor = GLONASS_NotUsedColor;
                 }
-                else if (bar.myConstellation == (int)AdvNMEAParser.NavigationSystem.GPS)
+                else if (bar.myConstellation == (int)Comms.GPSSatellite.Constellation.GPS)
                 {
                     GoodSigColor = GPS_GoodSigColor;
                     LowSigColor = GPS_LowSigColor;
