@@ -47,6 +47,7 @@ namespace ValvaVia.Controls
             cbUnit.Name = "cbUnit";
 
             lFromNow.AutoSize = true;
+            lFromNow.Margin = new Padding(3, 6, 3, 0);
             lFromNow.Text = ResHelpers.R.S("duration_selector.label.from_now", "from now");
             lFromNow.Visible = false;
             lFromNow.Name = "lFromNow";
