@@ -84,23 +84,12 @@ namespace KAV
             get { return value; }
         }
 
-        /// <summary>
-        /// Setting the type converts the value held to it (through its text form where needed).
-        /// </summary>
         public Base BaseType
         {
             get { return baseType; }
-            set
-            {
-                if (value != baseType)
-                {
-                    if (IsSet())
-                    {
-                        this.value = convert(value, this.value);
-                    }
-                    baseType = value;
-                }
-            }
+            // The value held keeps its form (a password text stays text when its object is
+            // Binary); the typed getters convert it when it is read.
+            set { baseType = value; }
         }
 
         public bool IsValid
