@@ -30,7 +30,7 @@ namespace ValvaVia.Tests
                 c.SetAccess("group.name." + i, access);
             }
             c.Set("user.own.name", "admin");
-            c.Set("user.own.group", "admins");
+            c.Set("user.own.group", 1);
             return c;
         }
 

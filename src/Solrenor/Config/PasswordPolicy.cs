@@ -16,8 +16,8 @@ namespace Solrenor.Config
         internal const string MaxLength = "system.security_policy.password.max_length";
         internal const string NOfFourKey = "system.security_policy.password.n_of_four";
         internal const string NoUsername = "system.security_policy.password.no_username";
-        internal const string LockoutAttempts = "system.security_policy.lockout.attempts";
-        internal const string LockoutPeriodKey = "system.security_policy.lockout.period";
+        internal const string LockoutAttempts = "system.security_policy.password.max_login_attempts";
+        internal const string LockoutPeriodKey = "system.security_policy.password.lockout_period";
 
         /// <summary>
         /// Policy fields.

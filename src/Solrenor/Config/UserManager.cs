@@ -8,8 +8,9 @@ namespace Solrenor.Config
     /// <summary>
     /// The users and groups of a clock config. The clock has a fixed number of user slots
     /// (user.name.N ...) and group slots (group.name.N ...); a slot with an empty name is free.
-    /// A user belongs to the group whose slot number is in user.group.N. Every change is written
-    /// straight into the config the manager was read from.
+    /// A user belongs to the group whose slot number is in user.group.N (user.own.group: the
+    /// logged-in user's). Every change is written straight into the config the manager was read
+    /// from.
     /// </summary>
     public class UserManager
     {
@@ -422,7 +423,7 @@ namespace Solrenor.Config
             if (!writable) return Error.NoAccess;
             Group g = group(name);
             if (g == null) return Error.NotFound;
-            if (name == text("user.own.group")) return Error.OwnAccount;
+            if (g.Index == number("user.own.group")) return Error.OwnAccount;
             if (users.Any(u => u.Group == g.Index)) return Error.NotEmpty;
             return Error.NoError;
         }
