@@ -57,7 +57,7 @@ namespace Solrenor.Controls
                 }
                 Items.Add(item);
             }
-            AutoResizeColumns(ColumnHeaderAutoResizeStyle.ColumnContent);
+            ControlHelpers.FitColumns(this);
             EndUpdate();
             newNetwork = network;
         }

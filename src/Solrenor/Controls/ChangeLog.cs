@@ -64,7 +64,7 @@ namespace Solrenor.Controls
             BeginUpdate();
             Items.AddRange(pending.ToArray());
             pending.Clear();
-            AutoResizeColumns(ColumnHeaderAutoResizeStyle.ColumnContent);
+            ControlHelpers.FitColumns(this);
             EndUpdate();
         }
 
