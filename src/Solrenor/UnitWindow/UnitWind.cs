@@ -415,7 +415,7 @@ namespace Solrenor.UnitWindow
                 Task.Run(call).ContinueWith(t =>
                 {
                     res = t.IsFaulted ? Result.CANCELLED : t.Result;
-                    wnd.BeginInvoke(new MethodInvoker(() => wnd.Close()));
+                    BeginInvoke(new MethodInvoker(() => wnd.Close()));
                 });
                 progress(50);
                 wnd.ShowDialog(this);
