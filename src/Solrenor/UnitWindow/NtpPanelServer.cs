@@ -122,6 +122,7 @@ namespace Solrenor.UnitWindow {
             base.SetToolTipHelp(top, tabname, help);
 
             //special cases of form tab{Hours,Minute,Second}{Broadcast,Multicast} 
+            if (MyToolTip == null) MyToolTip = new ToolTip();
             MyToolTip.SetToolTip(nudbCastHours, help.GetHelpForControl("NetworkTab=lcbSendBroadcasts"));
             MyToolTip.SetToolTip(nudbCastMinute, help.GetHelpForControl("NetworkTab=lcbSendBroadcasts"));
             MyToolTip.SetToolTip(nudbCastSecond, help.GetHelpForControl("NetworkTab=lcbSendBroadcasts"));
