@@ -23,13 +23,13 @@ namespace ValvaVia.Tests
             var t = Translator(Formatters);
             var b = new KavSet();
             b.Set("system.unitname", "old");
-            b.Set("user.group.1", 1u);
+            b.Set("user.group.1", 0u);
             b.Set("group.name.1", "admins");
             b.Set("group.name.2", "ops");
             b.Set("system.model", "X1");
             b.SetAccess("system.model", KavElement.AccessType.ReadOnly);
             var changes = new KavSet();
-            changes.Set("user.group.1", 2u);
+            changes.Set("user.group.1", 1u);
             changes.Set("system.restart", 255u);
             changes.Set("system.unitname", "new");
             changes.Set("group.name.1", "admins");

@@ -13,7 +13,7 @@ namespace ValvaVia.Tests
         {
             var c = new KavSet();
             string[] users = { "admin", "bob", "", "" };
-            uint[] groupOf = { 1, 2, 0, 0 };
+            uint[] groupOf = { 0, 1, 0, 0 };
             for (int i = 1; i <= 4; i++)
             {
                 c.Set("user.name." + i, users[i - 1]);
@@ -30,7 +30,7 @@ namespace ValvaVia.Tests
                 c.SetAccess("group.name." + i, access);
             }
             c.Set("user.own.name", "admin");
-            c.Set("user.own.group", 1);
+            c.Set("user.own.group", 0);
             return c;
         }
 
@@ -71,7 +71,7 @@ namespace ValvaVia.Tests
             Assert.Equal(UserManager.Error.NotFound, m.moveUser("bob", "nowhere"));
             Assert.Equal(UserManager.Error.NotEmpty, m.deleteGroup("operators"));
             Assert.Equal(UserManager.Error.NoError, m.moveUser("bob", "admins"));
-            Assert.Equal(1, c["user.group.2"].Int32);
+            Assert.Equal(0, c["user.group.2"].Int32);
             Assert.Equal(UserManager.Error.NoError, m.deleteGroup("operators"));
             Assert.Equal("", c["group.name.2"].String);
 

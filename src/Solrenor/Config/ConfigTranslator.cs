@@ -17,8 +17,8 @@ namespace Solrenor.Config
     ///                                              name: never printed
     /// The friendly name may hold {0} for the array index (otherwise " N" is added to array
     /// elements). Value texts are "value=text" pairs separated by '|'; "*=..{0}.." formats any
-    /// other value, and "*=@group" shows a group number as that group's name. '#' starts a
-    /// comment line. An object with no line is shown by its own name.
+    /// other value, and "*=@group" shows a group number (counted from 0) as that group's name.
+    /// '#' starts a comment line. An object with no line is shown by its own name.
     /// </summary>
     class ConfigTranslator
     {
@@ -129,7 +129,7 @@ namespace Solrenor.Config
             {
                 KavElement g;
                 if (text == "@group")
-                    return config != null && config.TryGetValue(FriendlyPrefix + "group." + v, out g) ? g.String : v;
+                    return config != null && config.TryGetValue(FriendlyPrefix + "group." + (value.Int32 + 1), out g) ? g.String : v;
                 return string.Format(text, v);
             }
             return v;

@@ -8,8 +8,8 @@ namespace Solrenor.Config
     /// <summary>
     /// The users and groups of a clock config. The clock has a fixed number of user slots
     /// (user.name.N ...) and group slots (group.name.N ...); a slot with an empty name is free.
-    /// A user belongs to the group whose slot number is in user.group.N (user.own.group: the
-    /// logged-in user's). Every change is written straight into the config the manager was read
+    /// A user belongs to the group whose slot number, counted from 0, is in user.group.N
+    /// (user.own.group: the logged-in user's). Every change is written straight into the config the manager was read
     /// from.
     /// </summary>
     public class UserManager
@@ -100,10 +100,13 @@ namespace Solrenor.Config
                 set { m.config.Set(key("name"), value); }
             }
 
+            /// <summary>
+            /// The slot of the user's group (user.group.N counts slots from 0).
+            /// </summary>
             internal int Group
             {
-                get { return m.number(key("group")); }
-                set { m.config.Set(key("group"), (uint)value); }
+                get { return m.number(key("group")) + 1; }
+                set { m.config.Set(key("group"), (uint)(value - 1)); }
             }
 
             public int AuthIndex
@@ -423,7 +426,7 @@ namespace Solrenor.Config
             if (!writable) return Error.NoAccess;
             Group g = group(name);
             if (g == null) return Error.NotFound;
-            if (g.Index == number("user.own.group")) return Error.OwnAccount;
+            if (g.Index == number("user.own.group") + 1) return Error.OwnAccount;
             if (users.Any(u => u.Group == g.Index)) return Error.NotEmpty;
             return Error.NoError;
         }
