@@ -145,3 +145,56 @@ namespace ValvaVia.Tests
         }
     }
 }
+
+namespace ValvaVia.Tests
+{
+    using System;
+    using System.Reflection;
+    using System.Windows.Forms;
+    using Solrenor.UnitWindow;
+
+    public class UserTabTests
+    {
+        [Fact]
+        public void ANewUserWithItsPasswordIsAmongTheValuesToSend()
+        {
+            var c = new KavSet();
+            for (int i = 1; i <= 3; i++)
+            {
+                c.Set("user.name." + i, i == 1 ? "admin" : "");
+                c.Set("user.group." + i, 0u);
+                c.Set("user.auth_protocol." + i, "1.3.6.1.6.3.10.1.1.3");
+                c.Set("user.priv_protocol." + i, "1.3.6.1.6.3.10.1.2.4");
+                c.Set("user.must_change_password." + i, false);
+                c.Set("user.admin.auth_key_change." + i, new byte[0]);
+                c.Set("user.admin.priv_key_change." + i, new byte[0]);
+                c.Set("group.name." + i, i == 1 ? "admins" : "");
+                c.Set("group.session_timeout." + i, 600u);
+                c.Set("group.supervisor." + i, false);
+            }
+            foreach (string k in PasswordPolicy.F.all()) c.Set(k, 1u);
+            c.Set("system.security_policy.password.min_length", 8u);
+            c.Set("user.own.name", "admin");
+            c.Set("user.own.group", 0);
+
+            using (var tab = new UserTab("Users", c, (name, from, to) => true))
+            {
+                tab.SetStaticValues(c, false);
+                var m = (UserManager)typeof(UserTab).GetField("userManager", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(tab);
+                Assert.Equal(UserManager.Error.NoError, m.addUser("admins", "carol"));
+                m.user("carol").AuthPassword = "password1";
+
+                // The tab measures its changes on a 100 ms timer.
+                DateTime until = DateTime.Now.AddMilliseconds(400);
+                while (DateTime.Now < until) Application.DoEvents();
+
+                var sent = new KavSet();
+                tab.GetStaticValues(sent, false);
+                Assert.Equal("carol", sent["user.name.2"].String);
+                Assert.Equal("password1", sent["user.admin.auth_password.2"].String);
+                Assert.True(sent["user.must_change_password.2"].Bool);
+                Assert.False(sent.ContainsKey("user.name.1"));
+            }
+        }
+    }
+}

@@ -59,7 +59,8 @@ namespace Solrenor.Config
         }
 
         /// <summary>
-        /// User fields, new passwords included.
+        /// User fields. A new password goes in as user.admin.auth_password.N or
+        /// user.admin.priv_password.N, which the store turns into the clock's key change.
         /// </summary>
         public static class UF
         {
@@ -72,8 +73,8 @@ namespace Solrenor.Config
                     yield return "user.auth_protocol." + i;
                     yield return "user.priv_protocol." + i;
                     yield return "user.must_change_password." + i;
-                    yield return "user.admin.auth_password." + i;
-                    yield return "user.admin.priv_password." + i;
+                    yield return "user.admin.auth_key_change." + i;
+                    yield return "user.admin.priv_key_change." + i;
                 }
             }
         }
