@@ -208,7 +208,8 @@ namespace Solrenor.UnitWindow
 
         /// <summary>
         /// Creates a tab and, if the clock's config can show it, gives it a page. A tab that
-        /// fails to build is left out (and reported on the console), so the others still open.
+        /// fails to build is left out, and one whose tooltips fail is shown without them (both
+        /// reported on the console), so the others still open.
         /// </summary>
         private void add_tab(Func<UserTabControl> create)
         {
@@ -236,7 +237,14 @@ namespace Solrenor.UnitWindow
                 page.Controls.Add(tab);
                 tab.BaseTabPage = page;
                 tcTabs.TabPages.Add(page);
-                tab.SetToolTipHelp();
+                try
+                {
+                    tab.SetToolTipHelp();
+                }
+                catch (Exception ex)
+                {
+                    Console.Error.WriteLine("Unit window: the tooltips of {0} could not be set: {1}", tab.PanelName, ex);
+                }
             }
 
             tab.SetStaticValues(config, false);
