@@ -6,9 +6,6 @@ using System.Threading;
 using Comms;
 using Xunit;
 
-// Program's metadata and offline list are static: the tests run one after another.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 namespace ValvaVia.Tests
 {
     public class StartupTests
