@@ -269,6 +269,8 @@ namespace StandInClock
                 PutIfHas("satellite.status_flags." + i, up ? (i <= 6 ? 0x1Bu : 0x1Au) : 0u);
             }
             PutIfHas("gps.survey_progress", Math.Min(100, (int)t));
+            // gps.status (Sat_PUtil_SSt_e): searching after a reset, fixes while surveying, then position hold.
+            PutIfHas("gps.status", searching ? 2 : t < 100 ? 1 : 0);
             PutIfHas("gps.position.latitude", 185400000 + (int)(200 * Math.Sin(t / 30)));
             PutIfHas("gps.position.longitude", -450000 + (int)(200 * Math.Cos(t / 30)));
             PutIfHas("gps.position.height", 4500 + (int)(50 * Math.Sin(t / 45)));
