@@ -271,6 +271,9 @@ namespace StandInClock
             PutIfHas("gps.survey_progress", Math.Min(100, (int)t));
             // gps.status (Sat_PUtil_SSt_e): searching after a reset, fixes while surveying, then position hold.
             PutIfHas("gps.status", searching ? 2 : t < 100 ? 1 : 0);
+            // While the receiver searches the clock holds over with too few satellites.
+            PutIfHas("alarms.active.holdover", searching);
+            PutIfHas("alarms.active.satellites_low", searching);
             PutIfHas("gps.position.latitude", 185400000 + (int)(200 * Math.Sin(t / 30)));
             PutIfHas("gps.position.longitude", -450000 + (int)(200 * Math.Cos(t / 30)));
             PutIfHas("gps.position.height", 4500 + (int)(50 * Math.Sin(t / 45)));
