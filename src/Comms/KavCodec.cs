@@ -12,7 +12,7 @@ namespace KComms
     /// KAV values on the wire. value = u8 base | bin payload; element = str name | u16 tag |
     /// u8 access | value. Payloads are big-endian: Boolean 1 byte, Integer/Unsigned 4 bytes,
     /// 64-bit 8 bytes, IPAddress 4 bytes, String and OID UTF-8 text, Binary raw; empty when the
-    /// element holds no value.
+    /// element holds no value (an empty payload of a String is the empty text).
     /// </summary>
     internal static class KavCodec
     {
@@ -62,7 +62,7 @@ namespace KComms
             KavElement.Base b = (KavElement.Base)p.R.read_byte();
             byte[] data = p.read_bin();
             BEReader r = new BEReader(new MemoryStream(data));
-            object v = null;
+            object v = b == KavElement.Base.String ? "" : null;
             if (data.Length > 0)
             {
                 switch (b)
