@@ -221,8 +221,8 @@ namespace IPAddressControlLib
             int textHeight = fields[0].PreferredHeight;
             if (autoHeight && Height != textHeight + 2 * border + 2)
             {
+                // A layout that keeps the height (a table cell) must still get its fields placed.
                 Height = textHeight + 2 * border + 2;
-                return;
             }
             int dotWidth = TextRenderer.MeasureText(".", Font).Width;
             int fieldWidth = Math.Max(8, (Width - 2 * border - 3 * dotWidth) / 4);

@@ -278,6 +278,7 @@ namespace StandInClock
             PutIfHas("ptp.port.state.1", t < 15 ? 5u : 9u);
             PutIfHas("ptp.current.offset_from_master", BitConverter.GetBytes((long)(40 * Math.Sin(t / 5) * 65536)).Reverse().ToArray());
             PutIfHas("ptp.current.mean_path_delay", BitConverter.GetBytes((long)((1200 + 30 * Math.Sin(t / 7)) * 65536)).Reverse().ToArray());
+            PutIfHas("ptp.port.mean_path_delay.1", BitConverter.GetBytes((long)((1200 + 30 * Math.Sin(t / 7)) * 65536)).Reverse().ToArray());
             PutIfHas("file.size.log", (uint)log.Length);
             PutIfHas("file.size.user", (uint)userFile.Length);
         }

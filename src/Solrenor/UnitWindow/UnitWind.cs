@@ -184,10 +184,11 @@ namespace Solrenor.UnitWindow
             dataLogger = new GPSDataLogger(config.TryGetValue("MaxSats", out maxSats) && maxSats.IsSet() ? maxSats.Int32 : 14);
             subscriptions = new SubscriptionManager("SubscriptionManager", config, HasChanged);
 
-            add_tab(() => subscriptions);
             add_tab(() => new NetworkTab(R.S("unit_window.tab.network", "Network"), config, HasChanged, subscriptions));
             add_tab(() => new PortsTab(R.S("unit_window.tab.ports", "Ports"), config, HasChanged));
             add_tab(() => new AlarmConfigTab(R.S("unit_window.tab.alarms", "Alarms"), config, HasChanged, subscriptions));
+            // After the tabs that list the subscriptions, so they see its first values.
+            add_tab(() => subscriptions);
             add_tab(() => new GpsTab(R.S("tab_name.gps", "GPS"), config, dataLogger, HasChanged));
             add_tab(() => new UserTab(R.S("unit_window.tab.users", "Users"), config, HasChanged));
             add_tab(() => new AccessTabView(R.S("unit_window.tab.access", "Access"), config, HasChanged, help));
