@@ -138,7 +138,9 @@ namespace IPAddressControlLib
             if (e.KeyChar == '.' || e.KeyChar == ' ')
             {
                 e.Handled = true;
-                if (index < fields.Length - 1 && tb.Text.Length > 0)
+                // Not in a field just entered by a full one before it (all selected): the dot
+                // typed after "192" stays in the second field.
+                if (index < fields.Length - 1 && tb.Text.Length > 0 && tb.SelectionLength < tb.Text.Length)
                 {
                     fields[index + 1].Focus();
                     fields[index + 1].SelectAll();

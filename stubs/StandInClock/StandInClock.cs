@@ -15,6 +15,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Security.Cryptography;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading;
 using Comms;
 using Comms.PacketHandlers;
@@ -644,7 +645,8 @@ namespace StandInClock
             KavSet all = Visible(s);
             for (int i = 0; i < values.Count; i++)
             {
-                string key = values[i].Key;
+                // A field of a bit-mask object is checked as its parent.
+                string key = Field(values[i].Key) != null ? Field(values[i].Key).Item1 : values[i].Key;
                 bool own = key == "user.own.auth_key_change" || key == "user.own.priv_key_change";
                 Result bad = Result.OK;
                 if (s.Restricted && !own)
@@ -674,8 +676,39 @@ namespace StandInClock
             return req.Reply(Result.OK);
         }
 
+        /// <summary>
+        /// A field of a bit-mask object (name.bit_x.N or name.msk_x.N): its parent's key, lowest
+        /// bit and width from the object's "bits:" constraint; null for any other key.
+        /// </summary>
+        Tuple<string, int, int> Field(string key)
+        {
+            Match m = Regex.Match(key, @"^(.+)\.((?:bit|msk)_[^.]+)(\.\d+)?$");
+            string line;
+            if (!m.Success || !metaLines.TryGetValue(m.Groups[1].Value, out line))
+            {
+                return null;
+            }
+            Match f = Regex.Match(line, @"[:,]" + m.Groups[2].Value + @"=(\d+)(?:-(\d+))?");
+            if (!f.Success)
+            {
+                return null;
+            }
+            int low = int.Parse(f.Groups[1].Value);
+            int high = f.Groups[2].Success ? int.Parse(f.Groups[2].Value) : low;
+            return Tuple.Create(m.Groups[1].Value + m.Groups[3].Value, low, high - low + 1);
+        }
+
         void Apply(Session s, string key, KavElement value, ref bool restart)
         {
+            Tuple<string, int, int> field = Field(key);
+            if (field != null)
+            {
+                // Sets the field's bits in the parent object.
+                uint mask = (uint)(((1UL << field.Item3) - 1) << field.Item2);
+                uint bits = value.BaseType == KavElement.Base.Boolean ? (value.Bool ? 1u : 0u) : value.UInt32;
+                key = field.Item1;
+                value = new KavElement(null, (objects[key].UInt32 & ~mask) | ((bits << field.Item2) & mask));
+            }
             ObjectName on = new ObjectName(key);
             int idx = on.ArrayIndex;
             Console.WriteLine("set {0} = {1}", key, value.BaseType == KavElement.Base.Binary ? "(binary)" : value.String);
@@ -741,6 +774,11 @@ namespace StandInClock
                     }
                     Log(Tag(key, 0), s.Slot, BitConverter.GetBytes(value.Int32));
                     return;
+                case "ipv4.address":
+                    // The new address is in use at once (the stand-in keeps listening on 127.0.0.1).
+                    objects.Set(key, value);
+                    PutIfHas("ipv4.current.address", value.IPv4);
+                    break;
                 default:
                     objects.Set(key, value);
                     break;
