@@ -1,0 +1,100 @@
+using System.Linq;
+using System.Windows.Forms;
+using KAV;
+using Solrenor.ProductCodes;
+using Solrenor.UnitWindow;
+using Xunit;
+
+namespace ValvaVia.Tests
+{
+    /// <summary>
+    /// The ports and alarm tabs on built-in models, offline: an edit reaches the values Apply
+    /// keeps; the product decides the port editors; relay masks to and from the config.
+    /// </summary>
+    public class PortsTabTests
+    {
+        static PulsePort Port(UnitWind editor, string designator)
+        {
+            return editor.FindTabs<PulsePort>().Single(p => p.PanelName.StartsWith("OUTPUT - " + designator + " "));
+        }
+
+        [Fact]
+        public void APulseRateAndAnIrigBStreamAreApplied()
+        {
+            KavSet set = NetworkTabTests.Model("TCG02G");
+            using (UnitWind editor = NetworkTabTests.Offline(set))
+            {
+                WindowTests.Find<NumericUpDown>(Port(editor, "P2"), "nudPulses").Text = "5";
+                WindowTests.Find<RadioButton>(Port(editor, "P3"), "radioStreamB").Checked = true;
+                NetworkTabTests.Apply(editor);
+                Assert.Equal(5u, set["output.pulse.frequency.1"].UInt32);
+                Assert.Equal(4, set["output.type.2"].Int32);
+                Assert.StartsWith("OUTPUT - P3 - IRIG-B - Stream B", Port(editor, "P3").PanelName);
+            }
+        }
+
+        [Theory]
+        [InlineData("NTS200", "cb_3_1", "alarms.relay_mask.bit_holdover.1")]
+        [InlineData("TCG02G", "cb_6_4", "alarms.relay_mask.bit_satellite_low.4")]
+        public void ARelayAlarmIsApplied(string model, string box, string key)
+        {
+            KavSet set = NetworkTabTests.Model(model);
+            using (UnitWind editor = NetworkTabTests.Offline(set))
+            {
+                Assert.False(set[key].Bool);
+                WindowTests.Find<CheckBox>(NetworkTabTests.Tab(editor, "AlarmConfigTab"), box).Checked = true;
+                NetworkTabTests.Apply(editor);
+                Assert.True(set[key].Bool);
+            }
+        }
+
+        static string[] Editors(KavSet set)
+        {
+            return SpecificProduct.GetProductInfo(set).GetPortsEditDialogs((n, f, t) => true, set).Select(x => x.GetType().Name).ToArray();
+        }
+
+        [Fact]
+        public void TheProductDecidesThePortEditors()
+        {
+            KavSet nts = NetworkTabTests.Model("NTS200");
+            Assert.Equal(new[] { "PulseInputPort", "PulsePort", "AlarmNoConfigPort", "AlarmNoConfigPort", "AlarmNoConfigPort", "AlarmNoConfigPort" }, Editors(nts));
+            nts.Remove("output.type.1");
+            Assert.Equal("DCLSIrigPort", Editors(nts)[1]);
+
+            KavSet tcg = NetworkTabTests.Model("TCG02G");
+            Assert.Contains("TCGPulseInputPort", Editors(tcg));
+            Assert.Contains("SerialPort", Editors(tcg));
+            tcg.Set("host.options.bpa", true);
+            Assert.Contains("BPAPulseInputPort", Editors(tcg));
+            Assert.DoesNotContain("TCGPulseInputPort", Editors(tcg));
+
+            // The plugin fitted decides the ports of this model.
+            KavSet ttm = NetworkTabTests.Model("TTM01E");
+            Assert.Equal(new[] { "PulsePort", "PulsePort", "AlarmNoConfigPort" }, Editors(ttm));
+            ttm.Set("output.plugin.type.1", 8u);
+            Assert.Equal(new[] { "AMIRIGPortNoConfig", "AlarmNoConfigPort" }, Editors(ttm));
+        }
+
+        [Fact]
+        public void RelayMasksReadFromAndWriteToTheConfig()
+        {
+            // Relay 1 of the model holds the antenna bits (48); groups: 3 holdover, 5 antenna.
+            var masks = new NotificationMasks(NetworkTabTests.Model("NTS200"));
+            Assert.Equal(4, masks.maxRelays);
+            Assert.True(masks.get(5, 1));
+            Assert.False(masks.get(3, 1));
+            Assert.False(masks.get(5, 5));
+
+            masks.set(3, 1, true);
+            var sent = new KavSet();
+            masks.update_config_from_relays(sent, false);
+            Assert.Equal(new[] { "alarms.relay_mask.bit_holdover.1" }, sent.Keys.ToArray());
+            Assert.True(sent["alarms.relay_mask.bit_holdover.1"].Bool);
+
+            masks.set(3, 1, false);
+            sent = new KavSet();
+            masks.update_config_from_relays(sent, false);
+            Assert.Empty(sent);
+        }
+    }
+}
