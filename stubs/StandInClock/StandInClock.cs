@@ -2,8 +2,8 @@
 // software, only a plain console program that answers the tool's protocol (src/Comms) on
 // 127.0.0.1. It holds the objects of one built-in model config (OfflineData/<model>.csv, typed
 // through objects_list.txt), has users with passwords (factory admin / Password), applies Sets,
-// serves the "user" and "log" files, restarts and resets when told, moves its GNSS satellites and
-// NTP/PTP counters over time, and always refuses a licence install.
+// serves the "user" and "log" files, restarts and resets when told, moves its GNSS satellites,
+// NTP/PTP counters and holdover alarms over time, and always refuses a licence install.
 //
 //   mono StandInClock.exe <port> [model]      (model: a file name in OfflineData without .csv)
 using System;
@@ -282,6 +282,8 @@ namespace StandInClock
             PutIfHas("ptp.current.offset_from_master", BitConverter.GetBytes((long)(40 * Math.Sin(t / 5) * 65536)).Reverse().ToArray());
             PutIfHas("ptp.current.mean_path_delay", BitConverter.GetBytes((long)((1200 + 30 * Math.Sin(t / 7)) * 65536)).Reverse().ToArray());
             PutIfHas("ptp.port.mean_path_delay.1", BitConverter.GetBytes((long)((1200 + 30 * Math.Sin(t / 7)) * 65536)).Reverse().ToArray());
+            PutIfHas("alarms.active.holdover", ((int)t / 10) % 2 == 1);
+            PutIfHas("alarms.active.non_holdover", ((int)t / 10) % 4 == 3);
             PutIfHas("file.size.log", (uint)log.Length);
             PutIfHas("file.size.user", (uint)userFile.Length);
         }

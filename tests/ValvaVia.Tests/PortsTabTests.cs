@@ -68,6 +68,8 @@ namespace ValvaVia.Tests
             Assert.Contains("BPAPulseInputPort", Editors(tcg));
             Assert.DoesNotContain("TCGPulseInputPort", Editors(tcg));
 
+            Assert.Equal(new[] { "PulsePort", "PulsePort", "AlarmOutputPort" }, Editors(NetworkTabTests.Model("TNC100")));
+
             // The plugin fitted decides the ports of this model.
             KavSet ttm = NetworkTabTests.Model("TTM01E");
             Assert.Equal(new[] { "PulsePort", "PulsePort", "AlarmNoConfigPort" }, Editors(ttm));
