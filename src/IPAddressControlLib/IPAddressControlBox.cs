@@ -138,7 +138,9 @@ namespace IPAddressControlLib
             if (e.KeyChar == '.' || e.KeyChar == ' ')
             {
                 e.Handled = true;
-                if (index < fields.Length - 1 && tb.Text.Length > 0)
+                // Not in a field just entered by a full one before it (all selected): the dot
+                // typed after "192" stays in the second field.
+                if (index < fields.Length - 1 && tb.Text.Length > 0 && tb.SelectionLength < tb.Text.Length)
                 {
                     fields[index + 1].Focus();
                     fields[index + 1].SelectAll();
@@ -221,8 +223,8 @@ namespace IPAddressControlLib
             int textHeight = fields[0].PreferredHeight;
             if (autoHeight && Height != textHeight + 2 * border + 2)
             {
+                // A layout that keeps the height (a table cell) must still get its fields placed.
                 Height = textHeight + 2 * border + 2;
-                return;
             }
             int dotWidth = TextRenderer.MeasureText(".", Font).Width;
             int fieldWidth = Math.Max(8, (Width - 2 * border - 3 * dotWidth) / 4);
