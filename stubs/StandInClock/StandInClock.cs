@@ -272,8 +272,6 @@ namespace StandInClock
             PutIfHas("gps.survey_progress", Math.Min(100, (int)t));
             // gps.status (Sat_PUtil_SSt_e): searching after a reset, fixes while surveying, then position hold.
             PutIfHas("gps.status", searching ? 2 : t < 100 ? 1 : 0);
-            // While the receiver searches the clock holds over with too few satellites.
-            PutIfHas("alarms.active.holdover", searching);
             PutIfHas("alarms.active.satellites_low", searching);
             PutIfHas("gps.position.latitude", 185400000 + (int)(200 * Math.Sin(t / 30)));
             PutIfHas("gps.position.longitude", -450000 + (int)(200 * Math.Cos(t / 30)));
@@ -676,7 +674,8 @@ namespace StandInClock
                     return rep;
                 }
             }
-            foreach (var v in values)
+            // Key changes last, so a user created in the same batch gets its key.
+            foreach (var v in values.OrderBy(v => v.Key.Contains("key_change")))
             {
                 Apply(s, v.Key, v.Value, ref restart);
             }
@@ -748,11 +747,22 @@ namespace StandInClock
                         users[idx].MustChange = value.Bool;
                     }
                     break;
+                case "user.group":
+                    if (users.ContainsKey(idx))
+                    {
+                        users[idx].Group = value.Int32;
+                    }
+                    break;
                 case "user.admin.auth_key_change":
                     // Keyed from the requester's own key, with the hash of the user changed.
                     if (users.ContainsKey(idx))
                     {
                         users[idx].AuthKey = KeyChange(users[idx].Method, s.User.AuthKey, value.ByteArray);
+                        // With one password the privacy key is cut from the same key.
+                        if (!objects.TryGetValue("system.security_policy.password.count", out KavElement count) || count.Int32 < 2)
+                        {
+                            users[idx].PrivKey = users[idx].AuthKey.Take(16).ToArray();
+                        }
                     }
                     return;
                 case "user.admin.priv_key_change":

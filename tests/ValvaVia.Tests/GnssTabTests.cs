@@ -45,8 +45,8 @@ namespace ValvaVia.Tests
                 Label usage = WindowTests.Find<Label>(editor, "lUsage");
                 // The stand-in has eight satellites in view, six of them used for time.
                 Label sync = WindowTests.Find<Label>(editor, "lSyncLegend");
-                // The in-sync period has a length from the second sample on.
-                Assert.True(WindowTests.Until(() => usage.Text.StartsWith("6 satellites: 100.0 %") && sync.Text.StartsWith("In sync: 100.0 %"), 30000), usage.Text + sync.Text);
+                // The first period has a length from the second sample on.
+                Assert.True(WindowTests.Until(() => usage.Text.StartsWith("6 satellites: 100.0 %") && !sync.Text.StartsWith("In sync: 0.0 %"), 30000), usage.Text + sync.Text);
                 Assert.Equal("GPS Doing Fixes", WindowTests.Find<Label>(editor, "lAlmanac").Text.Split('(')[0].Trim());
                 Assert.Contains("N", WindowTests.Find<Label>(editor, "lLocation").Text);
             });

@@ -150,7 +150,9 @@ namespace ValvaVia.Tests
 {
     using System;
     using System.Reflection;
+    using System.Threading;
     using System.Windows.Forms;
+    using Comms;
     using Solrenor.UnitWindow;
 
     public class UserTabTests
@@ -194,6 +196,91 @@ namespace ValvaVia.Tests
                 Assert.Equal("password1", sent["user.admin.auth_password.2"].String);
                 Assert.True(sent["user.must_change_password.2"].Bool);
                 Assert.False(sent.ContainsKey("user.name.1"));
+            }
+        }
+
+        static UserManager Manager(UserTab tab)
+        {
+            return (UserManager)typeof(UserTab).GetField("userManager", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(tab);
+        }
+
+        /// <summary>Connects to a stand-in as admin, lets the edit run in the unit window, applies it and closes.</summary>
+        static void EditAndApply(StandIn clock, Action<UnitWind> edit)
+        {
+            WindowTests.Setup(clock);
+            using (Discovery discovery = WindowTests.OpenDiscovery())
+            {
+                UnitWind editor = WindowTests.Connect(discovery, clock.Address, "Password");
+                Assert.NotNull(editor);
+                try
+                {
+                    edit(editor);
+                    Button apply = WindowTests.Find<Button>(editor, "bApply");
+                    Assert.True(WindowTests.Until(() => apply.Enabled, 3000));
+                    apply.PerformClick();
+                    Assert.True(WindowTests.Until(() => !apply.Enabled, 5000));
+                }
+                finally
+                {
+                    editor.Close();
+                }
+            }
+        }
+
+        static ClockConnection Connection(string address)
+        {
+            return ClockDiscovery.GetClockConnection(new ClockDiscovery().QueryClock(511, address).Result);
+        }
+
+        [Fact]
+        public void ANewUserWithItsPasswordReachesTheClockAndCanLogIn()
+        {
+            using (var a = new StandIn())
+            {
+                EditAndApply(a, editor =>
+                {
+                    UserManager m = Manager(editor.FindTabs<UserTab>().Single());
+                    Assert.Equal(UserManager.Error.NoError, m.addUser("monitor", "bob"));
+                    // As UserAdd leaves it: SHA and AES.
+                    m.user("bob").AuthIndex = 1;
+                    m.user("bob").PrivIndex = 2;
+                    m.user("bob").AuthPassword = "Secret2024";
+                });
+
+                var conn = Connection(a.Address);
+                Assert.Equal(Result.AUTH_FAILURE, conn.Login("bob", "Password", null, CancellationToken.None).Result);
+                // The new user is in and must choose its own password first.
+                Assert.Equal(Result.PASSWORD_CHANGE, conn.Login("bob", "Secret2024", null, CancellationToken.None).Result);
+                Assert.Equal(Result.OK, ((ClockConnectionTNC)conn).ChangePassword("Mine2024x", null, CancellationToken.None).Result);
+                conn.Close().Wait();
+                conn = Connection(a.Address);
+                Assert.Equal(Result.OK, conn.Login("bob", "Mine2024x", null, CancellationToken.None).Result);
+                conn.Close().Wait();
+            }
+        }
+
+        [Fact]
+        public void AGroupAccessChangeReachesTheClock()
+        {
+            using (var a = new StandIn())
+            {
+                EditAndApply(a, editor =>
+                {
+                    AccessTabView access = editor.FindTabs<AccessTabView>().Single();
+                    TreeView groups = WindowTests.Find<TreeView>(access, "tvAccess");
+                    groups.SelectedNode = groups.Nodes.Cast<TreeNode>().Single(n => n.Text == "monitor");
+                    WindowTests.Find<RadioButton>(access, "rbNone_GPS").PerformClick();
+                    WindowTests.Find<RadioButton>(access, "rbReadWrite_NTP").PerformClick();
+                });
+
+                var conn = Connection(a.Address);
+                Assert.Equal(Result.OK, conn.Login("admin", "Password", "Password", CancellationToken.None).Result);
+                var check = new KavSet(new[] { "group.access.gps.2", "group.access.ntp.2", "group.access.ptp.2" });
+                Assert.Equal(Result.OK, conn.Get(check, CancellationToken.None).Result);
+                conn.Close().Wait();
+                Assert.Equal((int)KavElement.AccessType.None, check["group.access.gps.2"].Int32);
+                Assert.Equal((int)KavElement.AccessType.ReadWrite, check["group.access.ntp.2"].Int32);
+                Assert.Equal((int)KavElement.AccessType.ReadOnly, check["group.access.ptp.2"].Int32);
             }
         }
     }

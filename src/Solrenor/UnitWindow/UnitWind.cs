@@ -351,6 +351,11 @@ namespace Solrenor.UnitWindow
 
             if (send.Count > 0 && MyDispatcher != null)
             {
+                // New user passwords go out as the clock's key changes.
+                if (send.Keys.Any(k => k.StartsWith("user.admin.")))
+                {
+                    Solrenor.Config.ConfigHelpers.pre_store_processing(config, send);
+                }
                 Result res = run_with_progress(R.S("window.unit.apply.heading", "Apply"),
                     R.S("window.unit.apply.message", "Sending changes to the clock"),
                     () => MyDispatcher.Set(send));
