@@ -2,6 +2,7 @@ using System;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using Comms;
+using KAV;
 using ResHelpers;
 
 namespace CommonForms
@@ -93,6 +94,10 @@ namespace CommonForms
                     }
 
                     Result res = Login(prompt.authPass, prompt.privPass);
+                    if (res == Result.PASSWORD_CHANGE)
+                    {
+                        res = ChangePassword(owner, username);
+                    }
                     if (res == Result.OK)
                     {
                         return DialogResult.OK;
@@ -138,6 +143,27 @@ namespace CommonForms
             Dispatcher = args.dispatcher;
 
             return Dispatcher != null;
+        }
+
+        /// <summary>
+        /// The clock lets the user in only with a new password: asks for one, sets it and logs
+        /// in with it.
+        /// </summary>
+        private Result ChangePassword(IWin32Window owner, string username)
+        {
+            KavSet set = new KavSet();
+            set.Set("user.own.name", username);
+            using (frmPasswordChange change = new frmPasswordChange(set, true, false))
+            {
+                change.NoCurrent();
+                if (change.ShowDialog(owner) != DialogResult.OK)
+                {
+                    return Result.CANCELLED;
+                }
+            }
+            string password = set["password.auth.new"].String;
+            Result res = Dispatcher.ChangePassword(password, null).Result;
+            return res == Result.OK ? Login(password, null) : res;
         }
 
         private Result Login(string authPass, string privPass)

@@ -117,6 +117,16 @@ namespace Comms
             return res;
         }
 
+        /// <summary>
+        /// Gives the logged-in user a new password (the clock answered the login with
+        /// PASSWORD_CHANGE); a null privacy password takes the authentication one.
+        /// </summary>
+        public async Task<Result> ChangePassword(string authPassword, string privPassword)
+        {
+            ClockConnectionTNC tnc = conn as ClockConnectionTNC;
+            return tnc == null ? Result.UNIMPLEMENTED : await tnc.ChangePassword(authPassword, privPassword, cts.Token).ConfigureAwait(false);
+        }
+
         async Task<Result> Call(Func<CancellationToken, Task<Result>> op)
         {
             lastRequest = clock.ElapsedMilliseconds;
