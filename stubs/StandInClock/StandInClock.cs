@@ -752,6 +752,7 @@ namespace StandInClock
                     {
                         users[idx].Group = value.Int32;
                     }
+                    objects.Set(key, value);
                     break;
                 case "user.admin.auth_key_change":
                     // Keyed from the requester's own key, with the hash of the user changed.

@@ -255,7 +255,10 @@ namespace ValvaVia.Tests
                 conn.Close().Wait();
                 conn = Connection(a.Address);
                 Assert.Equal(Result.OK, conn.Login("bob", "Mine2024x", null, CancellationToken.None).Result);
+                var own = new KavSet(new[] { "user.own.group" });
+                Assert.Equal(Result.OK, conn.Get(own, CancellationToken.None).Result);
                 conn.Close().Wait();
+                Assert.Equal(1, own["user.own.group"].Int32);   // monitor, the second group slot
             }
         }
 
