@@ -12,7 +12,7 @@ namespace IPAddressControlLib
     public class IPAddressControl : ContainerControl
     {
         private readonly TextBox[] fields = new TextBox[4];
-        private readonly Label[] dots = new Label[3];
+        private readonly Rectangle[] dots = new Rectangle[3];
         private BorderStyle borderStyle = BorderStyle.Fixed3D;
         private bool allowInternalTab;
         private bool autoHeight = true;
@@ -34,15 +34,6 @@ namespace IPAddressControlLib
                 tb.Click += (s, e) => OnClick(e);
                 fields[i] = tb;
                 Controls.Add(tb);
-            }
-            for (int i = 0; i < dots.Length; i++)
-            {
-                Label l = new Label();
-                l.Text = ".";
-                l.AutoSize = false;
-                l.TextAlign = ContentAlignment.MiddleCenter;
-                dots[i] = l;
-                Controls.Add(l);
             }
             BackColor = SystemColors.Window;
             ResumeLayout(false);
@@ -201,6 +192,10 @@ namespace IPAddressControlLib
         protected override void OnPaint(PaintEventArgs e)
         {
             base.OnPaint(e);
+            foreach (Rectangle dot in dots)
+            {
+                TextRenderer.DrawText(e.Graphics, ".", Font, dot, ForeColor, TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter);
+            }
             if (borderStyle == BorderStyle.Fixed3D)
             {
                 ControlPaint.DrawBorder3D(e.Graphics, ClientRectangle, Border3DStyle.Sunken);
@@ -222,9 +217,8 @@ namespace IPAddressControlLib
             if (autoHeight && Height != textHeight + 2 * border + 2)
             {
                 Height = textHeight + 2 * border + 2;
-                return;
             }
-            int dotWidth = TextRenderer.MeasureText(".", Font).Width;
+            int dotWidth = TextRenderer.MeasureText(".", Font).Width + 4;
             int fieldWidth = Math.Max(8, (Width - 2 * border - 3 * dotWidth) / 4);
             int top = Math.Max(border, (Height - textHeight) / 2);
             int x = border;
@@ -234,10 +228,11 @@ namespace IPAddressControlLib
                 x += fieldWidth;
                 if (i < dots.Length)
                 {
-                    dots[i].SetBounds(x, top, dotWidth, textHeight);
+                    dots[i] = new Rectangle(x, top, dotWidth, textHeight);
                     x += dotWidth;
                 }
             }
+            Invalidate();
         }
     }
 }
