@@ -21,8 +21,20 @@ namespace ValvaVia.Tests
     /// The Discovery window and the unit window, driven as a user would (under Xvfb): dialogs
     /// that open are answered from a timer on the window thread.
     /// </summary>
-    public class WindowTests
+    public class WindowTests : IDisposable
     {
+        /// <summary>Closes what a test left open, so no window outlives its test.</summary>
+        public void Dispose()
+        {
+            foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
+            {
+                f.Dispose();
+            }
+            Application.DoEvents();
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+        }
+
         static void Setup(params StandIn[] clocks)
         {
             ResHelpers.R.r = new ResHelpers.ResHelper("[find]ValvaVia.Properties.Resources");
@@ -192,6 +204,7 @@ namespace ValvaVia.Tests
                     IntPtr handle = owner.Handle;
                     ListView list = new ListView();
                     list.Columns.AddRange(new[] { new ColumnHeader(), new ColumnHeader(), new ColumnHeader(), new ColumnHeader() });
+                    owner.Controls.Add(list);
                     var helper = new DiscoveryHelper(owner, list, new Button());
 
                     var first = helper.load_clock_list(new MemoryStream(Encoding.UTF8.GetBytes("# clocks\n" + a.Address + " lab\n" + dead + "\n")), CancellationToken.None);

@@ -405,10 +405,20 @@ namespace Solrenor.UnitWindow
                 MyDispatcher.Notification -= Dispatcher_Notification;
                 MyDispatcher.Disassociate(this);
             }
-            if (subscriptions != null)
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
             {
-                subscriptions.Dispose();
+                // Tabs without a page (and the subscription manager) are not child controls.
+                foreach (UserTabControl tab in tabs)
+                {
+                    tab.Dispose();
+                }
+                tabs.Clear();
             }
+            base.Dispose(disposing);
         }
 
         /// <summary>
