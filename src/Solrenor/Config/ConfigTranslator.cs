@@ -17,8 +17,8 @@ namespace Solrenor.Config
     ///                                              name: never printed
     /// The friendly name may hold {0} for the array index (otherwise " N" is added to array
     /// elements). Value texts are "value=text" pairs separated by '|'; "*=..{0}.." formats any
-    /// other value, and "*=@group" shows a group number as that group's name. '#' starts a
-    /// comment line. An object with no line is shown by its own name.
+    /// other value, and "*=@group" shows a group number (counted from 0) as that group's name.
+    /// '#' starts a comment line. An object with no line is shown by its own name.
     /// </summary>
     class ConfigTranslator
     {
@@ -129,7 +129,7 @@ namespace Solrenor.Config
             {
                 KavElement g;
                 if (text == "@group")
-                    return config != null && config.TryGetValue(FriendlyPrefix + "group." + v, out g) ? g.String : v;
+                    return config != null && config.TryGetValue(FriendlyPrefix + "group." + (value.Int32 + 1), out g) ? g.String : v;
                 return string.Format(text, v);
             }
             return v;
@@ -236,7 +236,7 @@ namespace Solrenor.Config
         /// </summary>
         public void groupChanges(List<ChangeDescription> descriptions, bool headings)
         {
-            var sorted = descriptions.Where(x => x.state != ChangeState.HEADING).OrderBy(x => x.order).ToList();
+            var sorted = descriptions.Where(x => x.state != ChangeState.HEADING).OrderBy(x => x.order).ThenBy(x => x.key, StringComparer.Ordinal).ToList();
             descriptions.Clear();
             ulong group = ulong.MaxValue;
             foreach (ChangeDescription d in sorted)
@@ -275,7 +275,7 @@ namespace Solrenor.Config
         public List<PrintItem> printSettings(IEnumerable<string> keys, KavSet config, SortedSet<string> processed)
         {
             var ret = new List<PrintItem>();
-            foreach (string key in keys.ToList().OrderBy(order))
+            foreach (string key in keys.ToList().OrderBy(order).ThenBy(x => x, StringComparer.Ordinal))
             {
                 if (processed != null && !processed.Add(key)) continue;
                 PrintItem item = print(config, key);
