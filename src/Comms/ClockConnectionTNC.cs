@@ -355,6 +355,22 @@ namespace Comms
         }
 
         /// <summary>
+        /// The proxy hash of settings to send on behalf of user name: an HMAC (MD5 or SHA per
+        /// method, keyed with the user's auth secret) of the name and the "key=value" lines of
+        /// the settings in key order, added to ret with the number of settings it covers. No
+        /// method gives no hash.
+        /// </summary>
+        public static void ProxyCalc(string name, List<KeyValuePair<string, KavElement>> toSend, List<Tuple<int, byte[]>> ret, AuthenticationMethod m, byte[] key)
+        {
+            string text = name + "\n" + string.Concat(toSend.OrderBy(x => x.Key, StringComparer.Ordinal).Select(x => x.Key + "=" + x.Value.String + "\n"));
+            byte[] hash = Proof(m, key ?? new byte[0], Encoding.UTF8.GetBytes(text));
+            if (hash.Length > 0)
+            {
+                ret.Add(Tuple.Create(toSend.Count, hash));
+            }
+        }
+
+        /// <summary>
         /// The "user" file holds "{characters},{login banner}"; the banner goes into the set as
         /// system.login_banner under the banner's own tag.
         /// </summary>

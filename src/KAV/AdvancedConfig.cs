@@ -37,16 +37,25 @@ namespace KAV
         }
 
         /// <summary>
-        /// Signature data for applying a config through a supervisor; valid when it holds a hash,
-        /// which verify compares with the hash of a config's keys and values.
+        /// Signature data for applying a config through a supervisor: the proxy hash a signed
+        /// config file carries (XMLconfig's Proxy0), and the user name, auth method and secret
+        /// it was made with. verify computes the hash of a loaded config's settings (all but its
+        /// read-only header and the Proxy hashes) as ClockConnectionTNC.ProxyCalc did when the
+        /// file was written, and compares.
         /// </summary>
         public class ProxyData
         {
             private readonly byte[] hash;
+            private readonly string name;
+            private readonly AuthenticationMethod method;
+            private readonly byte[] key;
 
-            public ProxyData(byte[] hash)
+            internal ProxyData(byte[] hash, string name, AuthenticationMethod method, byte[] key)
             {
                 this.hash = hash;
+                this.name = name;
+                this.method = method;
+                this.key = key;
             }
 
             public bool Valid
@@ -56,11 +65,10 @@ namespace KAV
 
             public bool verify(KavSet config)
             {
-                string text = string.Concat(config.OrderBy(x => x.Key, StringComparer.Ordinal).Select(x => x.Key + "=" + x.Value.String + "\n"));
-                using (SHA256 sha = SHA256.Create())
-                {
-                    return Valid && sha.ComputeHash(Encoding.UTF8.GetBytes(text)).SequenceEqual(hash);
-                }
+                var settings = config.Where(x => x.Value.Access != KavElement.AccessType.ReadOnly && !x.Key.StartsWith("Proxy")).ToList();
+                var hashes = new List<Tuple<int, byte[]>>();
+                ClockConnectionTNC.ProxyCalc(name, settings, hashes, method, key);
+                return Valid && hashes.Count > 0 && hashes[0].Item2.SequenceEqual(hash);
             }
         }
 
