@@ -19,7 +19,7 @@ namespace Solrenor.UnitWindow
     /// and changes are applied with Dispatcher.Set; offline (no Dispatcher) changes are kept in
     /// the config only.
     /// </summary>
-    class UnitWind : Form
+    partial class UnitWind : Form
     {
         public Dispatcher MyDispatcher;
         public ObjectMetadata MyMetadata;
@@ -51,6 +51,7 @@ namespace Solrenor.UnitWindow
             this.progress = progress;
 
             InitializeComponent();
+            add_file_buttons();
             Icon = Branding.WindowIcon;
             Text = String.Format("{0} - {1}", UnitIdentifier(config),
                 dispatcher != null ? dispatcher.ConnectionInfo.RemoteAddress : R.S("window.unit.offline", "Offline"));
@@ -348,6 +349,14 @@ namespace Solrenor.UnitWindow
                 }
             }
 
+            if (review_changes(ref send))
+            {
+                send_changes(send);
+            }
+        }
+
+        private void send_changes(KavSet send)
+        {
             if (send.Count > 0 && MyDispatcher != null)
             {
                 Result res = run_with_progress(R.S("window.unit.apply.heading", "Apply"),
