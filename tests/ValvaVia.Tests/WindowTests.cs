@@ -23,7 +23,7 @@ namespace ValvaVia.Tests
     /// </summary>
     public class WindowTests
     {
-        static void Setup(params StandIn[] clocks)
+        internal static void Setup(params StandIn[] clocks)
         {
             ResHelpers.R.r = new ResHelpers.ResHelper("[find]ValvaVia.Properties.Resources");
             Program.MyMetadata = new ObjectMetadata();
@@ -33,7 +33,7 @@ namespace ValvaVia.Tests
         }
 
         /// <summary>Runs the window thread's messages until the condition holds (or 20 s pass).</summary>
-        static bool Until(Func<bool> done, int ms = 20000)
+        internal static bool Until(Func<bool> done, int ms = 20000)
         {
             Stopwatch sw = Stopwatch.StartNew();
             while (!done() && sw.ElapsedMilliseconds < ms)
@@ -44,13 +44,13 @@ namespace ValvaVia.Tests
             return done();
         }
 
-        static T Find<T>(Control parent, string name) where T : Control
+        internal static T Find<T>(Control parent, string name) where T : Control
         {
             return (T)parent.Controls.Find(name, true)[0];
         }
 
         /// <summary>Each tick hands every open window to the answer (modal loops run the timer too).</summary>
-        static System.Windows.Forms.Timer Answer(Action<Form> answer)
+        internal static System.Windows.Forms.Timer Answer(Action<Form> answer)
         {
             var timer = new System.Windows.Forms.Timer { Interval = 200 };
             timer.Tick += (s, e) =>
@@ -84,6 +84,15 @@ namespace ValvaVia.Tests
                     Find<Button>(f, "bFirst").PerformClick();
                 }
             };
+        }
+
+        /// <summary>Accepts the review of the changes to send.</summary>
+        internal static void Accept(Form f)
+        {
+            if (f is Solrenor.Windows.ChangeWindow)
+            {
+                Find<Button>(f, "bAccept").PerformClick();
+            }
         }
 
         static Discovery OpenDiscovery()
@@ -143,7 +152,10 @@ namespace ValvaVia.Tests
                     Assert.Equal("NTS200", Find<TextBox>(editor, "tbDesignation").Text);
 
                     Find<TextBox>(editor, "tbLocation").Text = "Lab 4";
-                    Find<Button>(editor, "bApply").PerformClick();
+                    using (Answer(Accept))
+                    {
+                        Find<Button>(editor, "bApply").PerformClick();
+                    }
                     Until(() => !Find<Button>(editor, "bApply").Enabled, 5000);
 
                     KavSet check = new KavSet(new[] { "snmp.sysLocation" });
@@ -172,7 +184,10 @@ namespace ValvaVia.Tests
 
                 Find<TextBox>(editor, "tbLocation").Text = "Lab 5";
                 Assert.True(Find<Button>(editor, "bApply").Enabled);
-                Find<Button>(editor, "bApply").PerformClick();
+                using (Answer(Accept))
+                {
+                    Find<Button>(editor, "bApply").PerformClick();
+                }
 
                 Assert.Equal("Lab 5", set["snmp.sysLocation"].String);
                 Assert.False(Find<Button>(editor, "bApply").Enabled);
