@@ -78,7 +78,7 @@ namespace ValvaVia.Tests
         }
 
         /// <summary>Logs in with the given passwords in turn; after the last it cancels.</summary>
-        static Action<Form> LogIn(params string[] passwords)
+        internal static Action<Form> LogIn(params string[] passwords)
         {
             int tries = 0;
             return f =>
@@ -107,7 +107,7 @@ namespace ValvaVia.Tests
             }
         }
 
-        static Discovery OpenDiscovery()
+        internal static Discovery OpenDiscovery()
         {
             ValvaVia.Properties.Settings.Default.HasAcceptedEULA = true;
             var discovery = new Discovery();
@@ -115,7 +115,7 @@ namespace ValvaVia.Tests
             return discovery;
         }
 
-        static UnitWind Connect(Discovery discovery, string address, params string[] passwords)
+        internal static UnitWind Connect(Discovery discovery, string address, params string[] passwords)
         {
             ListView list = Find<ListView>(discovery, "lvUnit");
             Find<Button>(discovery, "bDiscover").PerformClick();
