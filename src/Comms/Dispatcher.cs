@@ -23,12 +23,11 @@ namespace Comms
 
     class ConnectionLostEventArgs : EventArgs
     {
-        /// <summary>CLOSED: the clock went away after a restart or reset that was asked for.</summary>
+        /// <summary>A clock that went away after a restart or reset asked for is lost with TIMEOUT and requested set.</summary>
         public enum Reason
         {
             TIMEOUT,
             PASS_CHANGE,
-            CLOSED,
         }
 
         public Reason reason;
@@ -123,7 +122,7 @@ namespace Comms
             Result res = await op(cts.Token).ConfigureAwait(false);
             if (res == Result.TIMEOUT)
             {
-                Lost(restartRequested ? ConnectionLostEventArgs.Reason.CLOSED : ConnectionLostEventArgs.Reason.TIMEOUT);
+                Lost(ConnectionLostEventArgs.Reason.TIMEOUT);
             }
             return res;
         }

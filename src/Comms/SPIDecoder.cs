@@ -161,7 +161,7 @@ namespace Comms
 			// before the next record with the boot's own oid.
 			if (boot.uid == 0x01)
 			{
-				RawEntry time = Scan(boot.blockNumber, boot.blockPos + boot.data.Length, 0x8002, boot.oid);
+				RawEntry time = Scan(boot.blockNumber, boot.blockPos + 8 + boot.data.Length, 0x8002, boot.oid);
 				if (time != null)
 				{
 					ProcessTime(time);

@@ -185,7 +185,8 @@ namespace StandInClock
             boots++;
             Put("snmp.engineBoots", boots.ToString());
             uptime.Restart();
-            Log(Tag("snmp.engineBoots", 0x0020), 1, BitConverter.GetBytes(boots));
+            // A boot record carries the firmware version where other records carry the uptime.
+            Log(Tag("snmp.engineBoots", 0x0020), 1, BitConverter.GetBytes(boots), ClockConnectionInfo.NewVersionBreakdown.version_to_uint32(Str("system.version")));
             long now = (long)(DateTime.UtcNow - new DateTime(1970, 1, 1)).TotalSeconds;
             Log(0x8002, 0, BitConverter.GetBytes(now).Take(6).ToArray());
             Log(Tag("system.security_policy.flag", 0x0040), 0, BitConverter.GetBytes(insecure ? 1u : 0u));
@@ -202,8 +203,8 @@ namespace StandInClock
             return meta.TryGetValue(new ObjectName(key), out info) ? info.Id : fallback;
         }
 
-        /// <summary>Appends a little-endian record (oid, uptime, length | slot << 12, data) to the log ring.</summary>
-        void Log(uint oid, int slot, byte[] data)
+        /// <summary>Appends a little-endian record (oid, uptime or the given time, length | slot << 12, data) to the log ring.</summary>
+        void Log(uint oid, int slot, byte[] data, uint? time = null)
         {
             if (data.Length > 256)
             {
@@ -222,7 +223,7 @@ namespace StandInClock
             }
             int at = logBlock * LogBlock + logPos;
             BitConverter.GetBytes((ushort)oid).CopyTo(log, at);
-            BitConverter.GetBytes(Uptime).CopyTo(log, at + 2);
+            BitConverter.GetBytes(time ?? Uptime).CopyTo(log, at + 2);
             BitConverter.GetBytes((ushort)(data.Length | (slot & 0xF) << 12)).CopyTo(log, at + 6);
             data.CopyTo(log, at + 8);
             logPos += 8 + data.Length;

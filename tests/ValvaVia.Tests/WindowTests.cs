@@ -23,7 +23,7 @@ namespace ValvaVia.Tests
     /// </summary>
     public class WindowTests
     {
-        static void Setup(params StandIn[] clocks)
+        internal static void Setup(params StandIn[] clocks)
         {
             ResHelpers.R.r = new ResHelpers.ResHelper("[find]ValvaVia.Properties.Resources");
             Program.MyMetadata = new ObjectMetadata();
@@ -33,7 +33,7 @@ namespace ValvaVia.Tests
         }
 
         /// <summary>Runs the window thread's messages until the condition holds (or 20 s pass).</summary>
-        static bool Until(Func<bool> done, int ms = 20000)
+        internal static bool Until(Func<bool> done, int ms = 20000)
         {
             Stopwatch sw = Stopwatch.StartNew();
             while (!done() && sw.ElapsedMilliseconds < ms)
@@ -44,13 +44,13 @@ namespace ValvaVia.Tests
             return done();
         }
 
-        static T Find<T>(Control parent, string name) where T : Control
+        internal static T Find<T>(Control parent, string name) where T : Control
         {
             return (T)parent.Controls.Find(name, true)[0];
         }
 
         /// <summary>Each tick hands every open window to the answer (modal loops run the timer too).</summary>
-        static System.Windows.Forms.Timer Answer(Action<Form> answer)
+        internal static System.Windows.Forms.Timer Answer(Action<Form> answer)
         {
             var timer = new System.Windows.Forms.Timer { Interval = 200 };
             timer.Tick += (s, e) =>
@@ -66,7 +66,7 @@ namespace ValvaVia.Tests
         }
 
         /// <summary>Logs in with the given passwords in turn; after the last it cancels.</summary>
-        static Action<Form> LogIn(params string[] passwords)
+        internal static Action<Form> LogIn(params string[] passwords)
         {
             int tries = 0;
             return f =>
@@ -86,7 +86,7 @@ namespace ValvaVia.Tests
             };
         }
 
-        static Discovery OpenDiscovery()
+        internal static Discovery OpenDiscovery()
         {
             ValvaVia.Properties.Settings.Default.HasAcceptedEULA = true;
             var discovery = new Discovery();
@@ -94,7 +94,7 @@ namespace ValvaVia.Tests
             return discovery;
         }
 
-        static UnitWind Connect(Discovery discovery, string address, params string[] passwords)
+        internal static UnitWind Connect(Discovery discovery, string address, params string[] passwords)
         {
             ListView list = Find<ListView>(discovery, "lvUnit");
             Find<Button>(discovery, "bDiscover").PerformClick();
