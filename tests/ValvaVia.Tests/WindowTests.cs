@@ -98,6 +98,15 @@ namespace ValvaVia.Tests
             };
         }
 
+        /// <summary>Accepts the review of the changes to send.</summary>
+        internal static void Accept(Form f)
+        {
+            if (f is Solrenor.Windows.ChangeWindow)
+            {
+                Find<Button>(f, "bAccept").PerformClick();
+            }
+        }
+
         internal static Discovery OpenDiscovery()
         {
             ValvaVia.Properties.Settings.Default.HasAcceptedEULA = true;
@@ -155,7 +164,10 @@ namespace ValvaVia.Tests
                     Assert.Equal("NTS200", Find<TextBox>(editor, "tbDesignation").Text);
 
                     Find<TextBox>(editor, "tbLocation").Text = "Lab 4";
-                    Find<Button>(editor, "bApply").PerformClick();
+                    using (Answer(Accept))
+                    {
+                        Find<Button>(editor, "bApply").PerformClick();
+                    }
                     Until(() => !Find<Button>(editor, "bApply").Enabled, 5000);
 
                     KavSet check = new KavSet(new[] { "snmp.sysLocation" });
@@ -184,7 +196,10 @@ namespace ValvaVia.Tests
 
                 Find<TextBox>(editor, "tbLocation").Text = "Lab 5";
                 Assert.True(Find<Button>(editor, "bApply").Enabled);
-                Find<Button>(editor, "bApply").PerformClick();
+                using (Answer(Accept))
+                {
+                    Find<Button>(editor, "bApply").PerformClick();
+                }
 
                 Assert.Equal("Lab 5", set["snmp.sysLocation"].String);
                 Assert.False(Find<Button>(editor, "bApply").Enabled);
