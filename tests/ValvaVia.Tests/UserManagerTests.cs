@@ -217,7 +217,10 @@ namespace ValvaVia.Tests
                     edit(editor);
                     Button apply = WindowTests.Find<Button>(editor, "bApply");
                     Assert.True(WindowTests.Until(() => apply.Enabled, 3000));
-                    apply.PerformClick();
+                    using (WindowTests.Answer(WindowTests.Accept))
+                    {
+                        apply.PerformClick();
+                    }
                     Assert.True(WindowTests.Until(() => !apply.Enabled, 5000));
                 }
                 finally
