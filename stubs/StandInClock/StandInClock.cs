@@ -255,7 +255,8 @@ namespace StandInClock
         void UpdateLive()
         {
             double t = uptime.Elapsed.TotalSeconds;
-            bool searching = uptime.ElapsedMilliseconds - gnssResetAt < 10000;
+            // The receiver searches for 30 s after a reset: longer than the 20 s the tool ignores after one.
+            bool searching = uptime.ElapsedMilliseconds - gnssResetAt < 30000;
             KavElement e;
             int sats = objects.TryGetValue("MaxSats", out e) ? Math.Min(e.Int32, 12) : 0;
             for (int i = 1; i <= sats; i++)
