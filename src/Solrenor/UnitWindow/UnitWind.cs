@@ -19,7 +19,7 @@ namespace Solrenor.UnitWindow
     /// and changes are applied with Dispatcher.Set; offline (no Dispatcher) changes are kept in
     /// the config only.
     /// </summary>
-    class UnitWind : Form
+    partial class UnitWind : Form
     {
         public Dispatcher MyDispatcher;
         public ObjectMetadata MyMetadata;
@@ -51,6 +51,7 @@ namespace Solrenor.UnitWindow
             this.progress = progress;
 
             InitializeComponent();
+            add_file_buttons();
             Icon = Branding.WindowIcon;
             Text = String.Format("{0} - {1}", UnitIdentifier(config),
                 dispatcher != null ? dispatcher.ConnectionInfo.RemoteAddress : R.S("window.unit.offline", "Offline"));
@@ -349,6 +350,14 @@ namespace Solrenor.UnitWindow
                 }
             }
 
+            if (review_changes(ref send))
+            {
+                send_changes(send);
+            }
+        }
+
+        private void send_changes(KavSet send)
+        {
             if (send.Count > 0 && MyDispatcher != null)
             {
                 Result res = run_with_progress(R.S("window.unit.apply.heading", "Apply"),
@@ -406,10 +415,20 @@ namespace Solrenor.UnitWindow
                 MyDispatcher.Notification -= Dispatcher_Notification;
                 MyDispatcher.Disassociate(this);
             }
-            if (subscriptions != null)
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
             {
-                subscriptions.Dispose();
+                // Tabs without a page (and the subscription manager) are not child controls.
+                foreach (UserTabControl tab in tabs)
+                {
+                    tab.Dispose();
+                }
+                tabs.Clear();
             }
+            base.Dispose(disposing);
         }
 
         /// <summary>
