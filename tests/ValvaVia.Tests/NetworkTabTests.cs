@@ -41,7 +41,10 @@ namespace ValvaVia.Tests
         {
             Button apply = WindowTests.Find<Button>(editor, "bApply");
             Assert.True(apply.Enabled);
-            apply.PerformClick();
+            using (WindowTests.Answer(WindowTests.Accept))
+            {
+                apply.PerformClick();
+            }
             Assert.False(apply.Enabled);
         }
 

@@ -43,7 +43,7 @@ namespace Solrenor.UnitWindow
             ConfigTranslator.add_friendly_objects(config, send);
             ConfigTranslator.add_friendly_objects(config, config);
             KavSet merged;
-            List<ConfigTranslator.ChangeDescription> descriptions = trans.interperet_changes(config, send, out merged, false, false, false);
+            List<ConfigTranslator.ChangeDescription> descriptions = trans.interperet_changes(config, send, out merged, false, true, false);
             trans.groupChanges(descriptions, true);
             ConfigTranslator.remove_friendly_objects(config);
             ConfigTranslator.remove_friendly_objects(send);
