@@ -409,6 +409,7 @@ namespace Comms
             // inclusive, hence the extra slot.
             usage = new UInt32[maxChannels+1];
             syncStateHistory = new List<StatusPeriod>();
+            statePeriodStarted = DateTime.MinValue;
             dataComplete = false;
             sampleCount = 0;
             signalToNoiseAccumulator = 0;

@@ -120,6 +120,17 @@ namespace ValvaVia.Tests
         }
 
         [Fact]
+        public void AScheduledSurveyStartsItsSyncHistoryWithTheCurrentState()
+        {
+            var logger = new GPSDataLogger(1);
+            logger.log(Static(), Poll(new[] { 5, 40, 0x0B }));
+            Assert.True(logger.schedule(DateTime.MinValue, TimeSpan.FromMinutes(1)) == false && logger.syncStateHistory.Count == 0);
+
+            logger.log(Static(), Poll(new[] { 5, 40, 0x0B }));
+            Assert.Equal(GPSDataLogger.SyncState.IN_SYNC, logger.syncStateHistory.Single().state);
+        }
+
+        [Fact]
         public void AZeroSatelliteRunIsMeasuredFromItsFirstSampleAndEndsWithAUsableOne()
         {
             var logger = new GPSDataLogger(2);
