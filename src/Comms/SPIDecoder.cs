@@ -353,7 +353,7 @@ namespace Comms
 				if (oid == 0xffff)
 				{
 					blockNumber++;
-					blockPos = 1;
+					blockPos = 0;
 					continue;
 				}
 				// A zero oid is treated as 2 bytes of padding.

@@ -62,7 +62,7 @@ namespace ValvaVia.Tests
 
     public class CommsTests
     {
-        static ObjectMetadata Metadata()
+        internal static ObjectMetadata Metadata()
         {
             var metadata = new ObjectMetadata();
             metadata.ParseInfo(File.OpenRead(Path.Combine(StandIn.Root, "src", "ValvaVia", "Properties", "objects_list.txt")));
@@ -95,7 +95,7 @@ namespace ValvaVia.Tests
             return dir;
         }
 
-        static KavSet ReadBack(string address)
+        internal static KavSet ReadBack(string address)
         {
             var conn = ClockDiscovery.GetClockConnection(new ClockDiscovery().QueryClock(511, address).Result);
             Assert.Equal(Result.OK, conn.Login("admin", "Password", "Password", CancellationToken.None).Result);
