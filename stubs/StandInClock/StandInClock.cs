@@ -2,8 +2,8 @@
 // software, only a plain console program that answers the tool's protocol (src/Comms) on
 // 127.0.0.1. It holds the objects of one built-in model config (OfflineData/<model>.csv, typed
 // through objects_list.txt), has users with passwords (factory admin / Password), applies Sets,
-// serves the "user" and "log" files, restarts and resets when told, moves its GNSS satellites and
-// NTP/PTP counters over time, and always refuses a licence install.
+// serves the "user" and "log" files, restarts and resets when told, moves its GNSS satellites,
+// NTP/PTP counters and holdover alarms over time, and always refuses a licence install.
 //
 //   mono StandInClock.exe <port> [model]      (model: a file name in OfflineData without .csv)
 using System;
@@ -15,6 +15,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Security.Cryptography;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading;
 using Comms;
 using Comms.PacketHandlers;
@@ -270,6 +271,11 @@ namespace StandInClock
                 PutIfHas("satellite.status_flags." + i, up ? (i <= 6 ? 0x1Bu : 0x1Au) : 0u);
             }
             PutIfHas("gps.survey_progress", Math.Min(100, (int)t));
+            // gps.status (Sat_PUtil_SSt_e): searching after a reset, fixes while surveying, then position hold.
+            PutIfHas("gps.status", searching ? 2 : t < 100 ? 1 : 0);
+            // While the receiver searches the clock holds over with too few satellites.
+            PutIfHas("alarms.active.holdover", searching);
+            PutIfHas("alarms.active.satellites_low", searching);
             PutIfHas("gps.position.latitude", 185400000 + (int)(200 * Math.Sin(t / 30)));
             PutIfHas("gps.position.longitude", -450000 + (int)(200 * Math.Cos(t / 30)));
             PutIfHas("gps.position.height", 4500 + (int)(50 * Math.Sin(t / 45)));
@@ -279,6 +285,9 @@ namespace StandInClock
             PutIfHas("ptp.port.state.1", t < 15 ? 5u : 9u);
             PutIfHas("ptp.current.offset_from_master", BitConverter.GetBytes((long)(40 * Math.Sin(t / 5) * 65536)).Reverse().ToArray());
             PutIfHas("ptp.current.mean_path_delay", BitConverter.GetBytes((long)((1200 + 30 * Math.Sin(t / 7)) * 65536)).Reverse().ToArray());
+            PutIfHas("ptp.port.mean_path_delay.1", BitConverter.GetBytes((long)((1200 + 30 * Math.Sin(t / 7)) * 65536)).Reverse().ToArray());
+            PutIfHas("alarms.active.holdover", ((int)t / 10) % 2 == 1);
+            PutIfHas("alarms.active.non_holdover", ((int)t / 10) % 4 == 3);
             PutIfHas("file.size.log", (uint)log.Length);
             PutIfHas("file.size.user", (uint)userFile.Length);
         }
@@ -644,7 +653,8 @@ namespace StandInClock
             KavSet all = Visible(s);
             for (int i = 0; i < values.Count; i++)
             {
-                string key = values[i].Key;
+                // A field of a bit-mask object is checked as its parent.
+                string key = Field(values[i].Key) != null ? Field(values[i].Key).Item1 : values[i].Key;
                 bool own = key == "user.own.auth_key_change" || key == "user.own.priv_key_change";
                 Result bad = Result.OK;
                 if (s.Restricted && !own)
@@ -674,8 +684,39 @@ namespace StandInClock
             return req.Reply(Result.OK);
         }
 
+        /// <summary>
+        /// A field of a bit-mask object (name.bit_x.N or name.msk_x.N): its parent's key, lowest
+        /// bit and width from the object's "bits:" constraint; null for any other key.
+        /// </summary>
+        Tuple<string, int, int> Field(string key)
+        {
+            Match m = Regex.Match(key, @"^(.+)\.((?:bit|msk)_[^.]+)(\.\d+)?$");
+            string line;
+            if (!m.Success || !metaLines.TryGetValue(m.Groups[1].Value, out line))
+            {
+                return null;
+            }
+            Match f = Regex.Match(line, @"[:,]" + m.Groups[2].Value + @"=(\d+)(?:-(\d+))?");
+            if (!f.Success)
+            {
+                return null;
+            }
+            int low = int.Parse(f.Groups[1].Value);
+            int high = f.Groups[2].Success ? int.Parse(f.Groups[2].Value) : low;
+            return Tuple.Create(m.Groups[1].Value + m.Groups[3].Value, low, high - low + 1);
+        }
+
         void Apply(Session s, string key, KavElement value, ref bool restart)
         {
+            Tuple<string, int, int> field = Field(key);
+            if (field != null)
+            {
+                // Sets the field's bits in the parent object.
+                uint mask = (uint)(((1UL << field.Item3) - 1) << field.Item2);
+                uint bits = value.BaseType == KavElement.Base.Boolean ? (value.Bool ? 1u : 0u) : value.UInt32;
+                key = field.Item1;
+                value = new KavElement(null, (objects[key].UInt32 & ~mask) | ((bits << field.Item2) & mask));
+            }
             ObjectName on = new ObjectName(key);
             int idx = on.ArrayIndex;
             Console.WriteLine("set {0} = {1}", key, value.BaseType == KavElement.Base.Binary ? "(binary)" : value.String);
@@ -741,6 +782,11 @@ namespace StandInClock
                     }
                     Log(Tag(key, 0), s.Slot, BitConverter.GetBytes(value.Int32));
                     return;
+                case "ipv4.address":
+                    // The new address is in use at once (the stand-in keeps listening on 127.0.0.1).
+                    objects.Set(key, value);
+                    PutIfHas("ipv4.current.address", value.IPv4);
+                    break;
                 default:
                     objects.Set(key, value);
                     break;

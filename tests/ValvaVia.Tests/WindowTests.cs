@@ -21,8 +21,20 @@ namespace ValvaVia.Tests
     /// The Discovery window and the unit window, driven as a user would (under Xvfb): dialogs
     /// that open are answered from a timer on the window thread.
     /// </summary>
-    public class WindowTests
+    public class WindowTests : IDisposable
     {
+        /// <summary>Closes what a test left open, so no window outlives its test.</summary>
+        public void Dispose()
+        {
+            foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
+            {
+                f.Dispose();
+            }
+            Application.DoEvents();
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+        }
+
         internal static void Setup(params StandIn[] clocks)
         {
             ResHelpers.R.r = new ResHelpers.ResHelper("[find]ValvaVia.Properties.Resources");
@@ -86,6 +98,15 @@ namespace ValvaVia.Tests
             };
         }
 
+        /// <summary>Accepts the review of the changes to send.</summary>
+        internal static void Accept(Form f)
+        {
+            if (f is Solrenor.Windows.ChangeWindow)
+            {
+                Find<Button>(f, "bAccept").PerformClick();
+            }
+        }
+
         internal static Discovery OpenDiscovery()
         {
             ValvaVia.Properties.Settings.Default.HasAcceptedEULA = true;
@@ -143,7 +164,10 @@ namespace ValvaVia.Tests
                     Assert.Equal("NTS200", Find<TextBox>(editor, "tbDesignation").Text);
 
                     Find<TextBox>(editor, "tbLocation").Text = "Lab 4";
-                    Find<Button>(editor, "bApply").PerformClick();
+                    using (Answer(Accept))
+                    {
+                        Find<Button>(editor, "bApply").PerformClick();
+                    }
                     Until(() => !Find<Button>(editor, "bApply").Enabled, 5000);
 
                     KavSet check = new KavSet(new[] { "snmp.sysLocation" });
@@ -172,7 +196,10 @@ namespace ValvaVia.Tests
 
                 Find<TextBox>(editor, "tbLocation").Text = "Lab 5";
                 Assert.True(Find<Button>(editor, "bApply").Enabled);
-                Find<Button>(editor, "bApply").PerformClick();
+                using (Answer(Accept))
+                {
+                    Find<Button>(editor, "bApply").PerformClick();
+                }
 
                 Assert.Equal("Lab 5", set["snmp.sysLocation"].String);
                 Assert.False(Find<Button>(editor, "bApply").Enabled);
@@ -192,6 +219,7 @@ namespace ValvaVia.Tests
                     IntPtr handle = owner.Handle;
                     ListView list = new ListView();
                     list.Columns.AddRange(new[] { new ColumnHeader(), new ColumnHeader(), new ColumnHeader(), new ColumnHeader() });
+                    owner.Controls.Add(list);
                     var helper = new DiscoveryHelper(owner, list, new Button());
 
                     var first = helper.load_clock_list(new MemoryStream(Encoding.UTF8.GetBytes("# clocks\n" + a.Address + " lab\n" + dead + "\n")), CancellationToken.None);

@@ -19,7 +19,7 @@ namespace Solrenor.UnitWindow
     /// and changes are applied with Dispatcher.Set; offline (no Dispatcher) changes are kept in
     /// the config only.
     /// </summary>
-    class UnitWind : Form
+    partial class UnitWind : Form
     {
         public Dispatcher MyDispatcher;
         public ObjectMetadata MyMetadata;
@@ -51,6 +51,7 @@ namespace Solrenor.UnitWindow
             this.progress = progress;
 
             InitializeComponent();
+            add_file_buttons();
             Icon = Branding.WindowIcon;
             Text = String.Format("{0} - {1}", UnitIdentifier(config),
                 dispatcher != null ? dispatcher.ConnectionInfo.RemoteAddress : R.S("window.unit.offline", "Offline"));
@@ -184,10 +185,11 @@ namespace Solrenor.UnitWindow
             dataLogger = new GPSDataLogger(config.TryGetValue("MaxSats", out maxSats) && maxSats.IsSet() ? maxSats.Int32 : 14);
             subscriptions = new SubscriptionManager("SubscriptionManager", config, HasChanged);
 
-            add_tab(() => subscriptions);
             add_tab(() => new NetworkTab(R.S("unit_window.tab.network", "Network"), config, HasChanged, subscriptions));
             add_tab(() => new PortsTab(R.S("unit_window.tab.ports", "Ports"), config, HasChanged));
             add_tab(() => new AlarmConfigTab(R.S("unit_window.tab.alarms", "Alarms"), config, HasChanged, subscriptions));
+            // After the tabs that list the subscriptions, so they see its first values.
+            add_tab(() => subscriptions);
             add_tab(() => new GpsTab(R.S("tab_name.gps", "GPS"), config, dataLogger, HasChanged));
             add_tab(() => new UserTab(R.S("unit_window.tab.users", "Users"), config, HasChanged));
             add_tab(() => new AccessTabView(R.S("unit_window.tab.access", "Access"), config, HasChanged, help));
@@ -348,6 +350,14 @@ namespace Solrenor.UnitWindow
                 }
             }
 
+            if (review_changes(ref send))
+            {
+                send_changes(send);
+            }
+        }
+
+        private void send_changes(KavSet send)
+        {
             if (send.Count > 0 && MyDispatcher != null)
             {
                 Result res = run_with_progress(R.S("window.unit.apply.heading", "Apply"),
@@ -405,10 +415,20 @@ namespace Solrenor.UnitWindow
                 MyDispatcher.Notification -= Dispatcher_Notification;
                 MyDispatcher.Disassociate(this);
             }
-            if (subscriptions != null)
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
             {
-                subscriptions.Dispose();
+                // Tabs without a page (and the subscription manager) are not child controls.
+                foreach (UserTabControl tab in tabs)
+                {
+                    tab.Dispose();
+                }
+                tabs.Clear();
             }
+            base.Dispose(disposing);
         }
 
         /// <summary>
