@@ -32,7 +32,10 @@ namespace ValvaVia.Tests
                     TabControl tabs = Find<TabControl>(editor, "tcTabs");
                     tabs.SelectedTab = tabs.TabPages["MaintenanceTab"];
                     Find<TextBox>(editor, "tbDesignation").Text = "Lab clock 7";
-                    Find<Button>(editor, "bApply").PerformClick();
+                    using (Answer(Accept))
+                    {
+                        Find<Button>(editor, "bApply").PerformClick();
+                    }
                     Assert.True(Until(() => !Find<Button>(editor, "bApply").Enabled, 5000));
                     body(clock, editor);
                 }
