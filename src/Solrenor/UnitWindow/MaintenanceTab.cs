@@ -885,7 +885,7 @@ namespace Solrenor.UnitWindow
                     tbLicenseEntry.Visible = bLicense.Visible;
                     lLicenseEntry.Visible = bLicense.Visible;
                     // The log button is hidden on protocol versions below 2.
-                    btnLog.Visible = !oldVers && MyStaticElements.ContainsKey("file.size.log") && MyStaticElements["file.size.log"].AnyVisable;
+                    btnLog.Visible = !oldVers && MyStaticElements.ContainsKey("btnLog") && MyStaticElements["btnLog"].AnyVisable;
 
                 }
             }

@@ -209,22 +209,11 @@ namespace Solrenor.UnitWindow
         }
 
         /// <summary>
-        /// Creates a tab and, if the clock's config can show it, gives it a page. A tab that
-        /// fails to build is left out, and one whose tooltips fail is shown without them (both
-        /// reported on the console), so the others still open.
+        /// Creates a tab and, if the clock's config can show it, gives it a page.
         /// </summary>
         private void add_tab(Func<UserTabControl> create)
         {
-            UserTabControl tab;
-            try
-            {
-                tab = create();
-            }
-            catch (Exception ex)
-            {
-                Console.Error.WriteLine("Unit window: a tab could not be built: {0}", ex);
-                return;
-            }
+            UserTabControl tab = create();
 
             tab.SetOfflineMode(MyDispatcher == null);
             tabs.Add(tab);
@@ -239,14 +228,7 @@ namespace Solrenor.UnitWindow
                 page.Controls.Add(tab);
                 tab.BaseTabPage = page;
                 tcTabs.TabPages.Add(page);
-                try
-                {
-                    tab.SetToolTipHelp();
-                }
-                catch (Exception ex)
-                {
-                    Console.Error.WriteLine("Unit window: the tooltips of {0} could not be set: {1}", tab.PanelName, ex);
-                }
+                tab.SetToolTipHelp();
             }
 
             tab.SetStaticValues(config, false);
