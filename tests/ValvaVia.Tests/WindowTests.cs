@@ -1,7 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
@@ -26,6 +28,12 @@ namespace ValvaVia.Tests
         /// <summary>Closes what a test left open, so no window outlives its test.</summary>
         public void Dispose()
         {
+            // A session still open would poll on after its windows are gone.
+            foreach (Discovery d in Application.OpenForms.OfType<Discovery>().ToList())
+            {
+                var sessions = (List<Dispatcher>)typeof(Discovery).GetField("activeDispatchers", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(d);
+                sessions.ForEach(x => x.Dispose());
+            }
             foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
             {
                 f.Dispose();
