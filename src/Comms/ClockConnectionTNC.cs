@@ -280,17 +280,17 @@ namespace Comms
             Drop();
         }
 
-        static byte[] Cut(byte[] key)
+        internal static byte[] Cut(byte[] key)
         {
             return key.Length > 16 ? key.Take(16).ToArray() : key;
         }
 
-        static HashAlgorithm Hash(AuthenticationMethod method)
+        internal static HashAlgorithm Hash(AuthenticationMethod method)
         {
             return method == AuthenticationMethod.AUTH_MD5 ? (HashAlgorithm)MD5.Create() : SHA1.Create();
         }
 
-        static byte[] Proof(AuthenticationMethod method, byte[] key, byte[] nonce)
+        internal static byte[] Proof(AuthenticationMethod method, byte[] key, byte[] nonce)
         {
             if (method == AuthenticationMethod.AUTH_NONE)
             {

@@ -174,7 +174,7 @@ namespace StandInClock
                 Name = name,
                 Method = method,
                 AuthKey = ClockConnectionTNC.LocalisePassword(method, auth, engineId),
-                PrivKey = ClockConnectionTNC.LocalisePassword(method, priv, engineId).Take(16).ToArray(),
+                PrivKey = ClockConnectionTNC.Cut(ClockConnectionTNC.LocalisePassword(method, priv, engineId)),
             };
         }
 
@@ -550,7 +550,7 @@ namespace StandInClock
                 return req.Reply(Result.AUTH_FAILURE);
             }
             if (!insecure && u.Method != AuthenticationMethod.AUTH_NONE
-                && (!authProof.SequenceEqual(Hmac(u.Method, u.AuthKey, s.Nonce)) || !privProof.SequenceEqual(Hmac(u.Method, u.PrivKey, s.Nonce))))
+                && (!authProof.SequenceEqual(ClockConnectionTNC.Proof(u.Method, u.AuthKey, s.Nonce)) || !privProof.SequenceEqual(ClockConnectionTNC.Proof(u.Method, u.PrivKey, s.Nonce))))
             {
                 Console.WriteLine("login refused: {0}", u.Name);
                 return req.Reply(Result.AUTH_FAILURE);
@@ -562,20 +562,12 @@ namespace StandInClock
             return req.Reply(s.Restricted ? Result.PASSWORD_CHANGE : Result.OK);
         }
 
-        static byte[] Hmac(AuthenticationMethod m, byte[] key, byte[] data)
-        {
-            using (HMAC h = m == AuthenticationMethod.AUTH_MD5 ? (HMAC)new HMACMD5(key) : new HMACSHA1(key))
-            {
-                return h.ComputeHash(data);
-            }
-        }
-
         /// <summary>RFC 3414 KeyChange, the device side: newKey = H(oldKey|r) XOR delta.</summary>
         static byte[] KeyChange(AuthenticationMethod m, byte[] oldKey, byte[] blob)
         {
             int n = blob.Length / 2;
             byte[] digest;
-            using (HashAlgorithm h = m == AuthenticationMethod.AUTH_MD5 ? (HashAlgorithm)MD5.Create() : SHA1.Create())
+            using (HashAlgorithm h = ClockConnectionTNC.Hash(m))
             {
                 digest = h.ComputeHash(oldKey.Concat(blob.Take(n)).ToArray());
             }
@@ -764,7 +756,7 @@ namespace StandInClock
                         // With one password the privacy key is cut from the same key.
                         if (!objects.TryGetValue("system.security_policy.password.count", out KavElement count) || count.Int32 < 2)
                         {
-                            users[idx].PrivKey = users[idx].AuthKey.Take(16).ToArray();
+                            users[idx].PrivKey = ClockConnectionTNC.Cut(users[idx].AuthKey);
                         }
                     }
                     return;
