@@ -339,8 +339,8 @@ namespace KAV
         }
 
         /// <summary>
-        /// Puts a value in its text form into result with the type, default access, id and
-        /// constraints of its object (type is used for a key the metadata doesn't know). An empty text is no value,
+        /// Puts a value in its text form into result with the type, default access and id of its
+        /// object (type is used for a key the metadata doesn't know). An empty text is no value,
         /// except for strings.
         /// </summary>
         static void store(ObjectMetadata metadata, KavSet result, string key, string text, KavElement.Base type, bool partial)
@@ -351,7 +351,7 @@ namespace KAV
             }
             KavElement.AccessType access = KavElement.AccessType.ReadWrite;
             uint tag = 0;
-            ObjectInfo info = null;
+            ObjectInfo info;
             if (metadata != null && metadata.TryGetValue(key, out info))
             {
                 type = info.BaseType;
@@ -361,10 +361,6 @@ namespace KAV
             result.SetAccess(key, access, tag);
             bool text_type = type == KavElement.Base.String || type == KavElement.Base.OID;
             result[key].set_payload(type, text.Length == 0 && !text_type ? null : text);
-            if (info != null)
-            {
-                result[key].Constraints = info.constraints;
-            }
         }
 
         /// <summary>
