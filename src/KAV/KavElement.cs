@@ -146,12 +146,16 @@ namespace KAV
 
         internal bool SameValue(KavElement other)
         {
-            if (other == null) return false;
-            if (value is byte[] && other.value is byte[])
+            return other != null && SameValue(value, other.value);
+        }
+
+        internal static bool SameValue(object a, object b)
+        {
+            if (a is byte[] && b is byte[])
             {
-                return ((byte[])value).SequenceEqual((byte[])other.value);
+                return ((byte[])a).SequenceEqual((byte[])b);
             }
-            return Equals(value, other.value);
+            return Equals(a, b);
         }
 
         static Base BaseOf(object v)

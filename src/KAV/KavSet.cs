@@ -323,7 +323,7 @@ namespace KAV
                 {
                     object old = e.Value;
                     e.assign(value);
-                    changed = !Equals(old, e.Value) && !(old is byte[] && e.Value is byte[] && ((byte[])old).SequenceEqual((byte[])e.Value));
+                    changed = !KavElement.SameValue(old, e.Value);
                 }
                 else
                 {
