@@ -367,6 +367,7 @@ namespace ValvaVia
                     }
                     else
                     {
+                        timeoutForm = null;
                         dispatcher.RegisterActivity(this);
                     }
                 }));

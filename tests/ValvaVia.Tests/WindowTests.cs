@@ -297,5 +297,46 @@ namespace ValvaVia.Tests
             editor.Close();
             discovery.Dispose();
         }
+
+        [Fact]
+        public void ALossAfterContinueOnTheIdleWarningIsStillReported()
+        {
+            UnitWind editor;
+            Discovery discovery;
+            bool continued = false, asked = false;
+            using (var a = new StandIn())
+            {
+                Setup(a);
+                discovery = OpenDiscovery();
+                editor = Connect(discovery, a.Address, "Password");
+                editor.MyDispatcher.SetTimeout(editor, 1);
+                using (Answer(f =>
+                {
+                    if (f is frmSimpleMessage && f.Text == "Time Out")
+                    {
+                        editor.MyDispatcher.SetTimeout(editor, 600000);
+                        continued = true;
+                        Find<Button>(f, "bFirst").PerformClick();
+                    }
+                }))
+                {
+                    Assert.True(Until(() => continued, 5000));
+                }
+            }
+
+            using (Answer(f =>
+            {
+                if (f is frmSimpleMessage && f.Text == "Connection Lost")
+                {
+                    asked = true;
+                    Find<Button>(f, "bSecond").PerformClick();
+                }
+            }))
+            {
+                Assert.True(Until(() => asked, 30000));
+            }
+            editor.Close();
+            discovery.Dispose();
+        }
     }
 }
