@@ -157,8 +157,8 @@ namespace ValvaVia.Tests
 
     public class UserTabTests
     {
-        [Fact]
-        public void ANewUserWithItsPasswordIsAmongTheValuesToSend()
+        /// <summary>Three user and group slots, admin in admins.</summary>
+        static KavSet Users()
         {
             var c = new KavSet();
             for (int i = 1; i <= 3; i++)
@@ -178,7 +178,13 @@ namespace ValvaVia.Tests
             c.Set("system.security_policy.password.min_length", 8u);
             c.Set("user.own.name", "admin");
             c.Set("user.own.group", 0);
+            return c;
+        }
 
+        [Fact]
+        public void ANewUserWithItsPasswordIsAmongTheValuesToSend()
+        {
+            KavSet c = Users();
             using (var tab = new UserTab("Users", c, (name, from, to) => true))
             {
                 tab.SetStaticValues(c, false);
@@ -196,6 +202,24 @@ namespace ValvaVia.Tests
                 Assert.Equal("password1", sent["user.admin.auth_password.2"].String);
                 Assert.True(sent["user.must_change_password.2"].Bool);
                 Assert.False(sent.ContainsKey("user.name.1"));
+            }
+        }
+
+        [Fact]
+        public void ADeletedUserLeavesTheTree()
+        {
+            KavSet c = Users();
+            c.Set("user.name.2", "carol");
+            using (var tab = new UserTab("Users", c, (name, from, to) => true))
+            using (var form = new Form { Controls = { tab } })
+            {
+                tab.SetStaticValues(c, false);
+                form.Show();
+                TreeView tree = WindowTests.Find<TreeView>(tab, "tvUser");
+                Func<TreeNode> carol = () => tree.Nodes.Cast<TreeNode>().SelectMany(g => g.Nodes.Cast<TreeNode>()).SingleOrDefault(n => n.Tag as string == "carol");
+                tree.SelectedNode = carol();
+                WindowTests.Find<Button>(tab, "bDelUser").PerformClick();
+                Assert.Null(carol());
             }
         }
 

@@ -821,9 +821,9 @@ namespace Solrenor.UnitWindow
 					{
 						if (ti.Tag != null && (ti.Tag as string == currentUser))
 						{
-							// The call removes the node from the root collection, and the break
+							// The node is removed from its group's collection, and the break
 							// leaves only the inner loop.
-							tvUser.Nodes.Remove(ti);
+							rn.Nodes.Remove(ti);
 							break;
 						}
 					}
