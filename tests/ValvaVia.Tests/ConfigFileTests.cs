@@ -162,6 +162,19 @@ namespace ValvaVia.Tests
         }
 
         [Fact]
+        public void ThePrintLeavesOutTheTabsThatTheClockDoesNotHave()
+        {
+            KavSet set = Model();
+            using (UnitWind editor = new UnitWind(null, set, x => { }))
+            {
+                var tabs = (List<UserTabControl>)typeof(UnitWind).GetField("tabs", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(editor);
+                var sections = PrintConfig.GeneratePrintSections(tabs, set, Program.MyMetadata).Select(x => x.Key).ToList();
+                Assert.Contains("GPS", sections);
+                Assert.DoesNotContain("BPA", sections);
+            }
+        }
+
+        [Fact]
         public void AFileForAnotherClockReadsAsNothingAndOneForSeveralKeepsNoSettingsOfOneClock()
         {
             Setup();

@@ -218,7 +218,9 @@ namespace Solrenor.UnitWindow
             tab.SetOfflineMode(MyDispatcher == null);
             tabs.Add(tab);
 
-            if (tab.HasUI() && can_be_visible(tab))
+            // A tab that this clock doesn't have is not Enabled, so the print leaves it out.
+            tab.Enabled = !tab.HasUI() || can_be_visible(tab);
+            if (tab.HasUI() && tab.Enabled)
             {
                 TabPage page = new TabPage(tab.PanelName);
                 page.Name = tab.GetType().Name;
