@@ -157,6 +157,10 @@ namespace ValvaVia.Tests
                 Assert.Contains("gps.cable_delay", send.Keys);
                 Assert.DoesNotContain("localtime.ldt_on.month", send.Keys);
                 Assert.Equal(KavElement.Base.Integer, send["gps.cable_delay"].BaseType);
+
+                // A file with no setting is no configuration at all.
+                File.WriteAllText(file, "this is no configuration\n# clock.name: Lab\n");
+                Assert.Null(editor.read_config_file(file));
             }
             File.Delete(file);
         }

@@ -176,7 +176,8 @@ namespace Solrenor.UnitWindow
             }
             try
             {
-                return new SimpleConfig().Load(fname);
+                // A file with no "key: value" line holds no simple config either.
+                return File.ReadLines(fname).Any(l => l.Contains(":") && "#;".IndexOf(l.Trim()[0]) < 0) ? new SimpleConfig().Load(fname) : null;
             }
             catch (Exception ex) when (ex is ArgumentException || ex is KeyNotFoundException || ex is FormatException || ex is IndexOutOfRangeException)
             {
