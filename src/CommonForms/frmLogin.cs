@@ -139,7 +139,7 @@ namespace CommonForms
             RequestCommsEventArgs args = new RequestCommsEventArgs();
             args.info = info;
             args.username = username;
-            requestComms?.Invoke(this, args);
+            if (requestComms != null) requestComms(this, args);
             Dispatcher = args.dispatcher;
 
             return Dispatcher != null;

@@ -34,11 +34,6 @@ namespace KAV
             OID,
         }
 
-        public enum Qualifier
-        {
-            Forbidden,
-        }
-
         /// <summary>
         /// An element holding an Error has no value: it is neither valid nor set.
         /// </summary>

@@ -187,7 +187,7 @@ namespace ValvaVia
                         owner.Cursor = Cursors.Default;
                         discover.Enabled = true;
 
-                        DiscoveryComplete?.Invoke(this, EventArgs.Empty);
+                        if (DiscoveryComplete != null) DiscoveryComplete(this, EventArgs.Empty);
                     }));
                 }
                 catch (InvalidOperationException)
@@ -278,7 +278,7 @@ namespace ValvaVia
             {
                 list.Items.Remove(lvi);
             }
-            SelectionChanged?.Invoke(this, EventArgs.Empty);
+            if (SelectionChanged != null) SelectionChanged(this, EventArgs.Empty);
         }
 
         /// <summary>
@@ -361,14 +361,14 @@ namespace ValvaVia
 
         public void lvClocks_ItemSelectionChanged(object sender, ListViewItemSelectionChangedEventArgs e)
         {
-            SelectionChanged?.Invoke(this, EventArgs.Empty);
+            if (SelectionChanged != null) SelectionChanged(this, EventArgs.Empty);
         }
 
         public void lvClocks_DoubleClick(object sender, EventArgs e)
         {
             if (list.SelectedItems.Count > 0 && list.SelectedItems[0].Tag is ClockInfo)
             {
-                DoubleClickSelect?.Invoke(this, EventArgs.Empty);
+                if (DoubleClickSelect != null) DoubleClickSelect(this, EventArgs.Empty);
             }
         }
 
@@ -379,7 +379,7 @@ namespace ValvaVia
 
         public void lvClocks_Click(object sender, EventArgs e)
         {
-            SelectionChanged?.Invoke(this, EventArgs.Empty);
+            if (SelectionChanged != null) SelectionChanged(this, EventArgs.Empty);
         }
 
         /// <summary>Enter connects to the selected clock, '+' adds one by address, '-' removes the selected.</summary>
@@ -392,7 +392,7 @@ namespace ValvaVia
                     e.Handled = true;
                     break;
                 case '+':
-                    AddSelected?.Invoke(this, EventArgs.Empty);
+                    if (AddSelected != null) AddSelected(this, EventArgs.Empty);
                     e.Handled = true;
                     break;
                 case '-':

@@ -16,7 +16,7 @@ namespace JR.Utils.GUI.Forms
             Text = text;
         }
 
-        /// <summary>Button kind: 0 OK, 1 Cancel, 2 Yes, 3 No, 4 Abort, 5 Retry, 6 Ignore.</summary>
+        /// <summary>Button kind: 2 Yes, 3 No.</summary>
         public int Index { get; private set; }
 
         public string Text { get; set; }
@@ -24,8 +24,6 @@ namespace JR.Utils.GUI.Forms
 
     public class FlexibleMessageBox
     {
-        private static readonly string[] buttonTexts = { "OK", "Cancel", "Yes", "No", "Abort", "Retry", "Ignore" };
-        private static readonly DialogResult[] buttonResults = { DialogResult.OK, DialogResult.Cancel, DialogResult.Yes, DialogResult.No, DialogResult.Abort, DialogResult.Retry, DialogResult.Ignore };
 
         public static event EventHandler<FlexibleMessageBoxButtonTextEventArgs> GetCustomButtonText;
 
@@ -34,19 +32,9 @@ namespace JR.Utils.GUI.Forms
             return Show(null, text, caption, buttons);
         }
 
+        /// <summary>Both callers ask for MessageBoxButtons.YesNo, the only buttons shown.</summary>
         public static DialogResult Show(IWin32Window owner, string text, string caption, MessageBoxButtons buttons)
         {
-            int[] kinds;
-            switch (buttons)
-            {
-                case MessageBoxButtons.OKCancel: kinds = new[] { 0, 1 }; break;
-                case MessageBoxButtons.YesNo: kinds = new[] { 2, 3 }; break;
-                case MessageBoxButtons.YesNoCancel: kinds = new[] { 2, 3, 1 }; break;
-                case MessageBoxButtons.RetryCancel: kinds = new[] { 5, 1 }; break;
-                case MessageBoxButtons.AbortRetryIgnore: kinds = new[] { 4, 5, 6 }; break;
-                default: kinds = new[] { 0 }; break;
-            }
-
             using (Form form = new Form())
             {
                 form.Text = caption;
@@ -71,21 +59,22 @@ namespace JR.Utils.GUI.Forms
                 layoutButtons.AutoSize = true;
                 layoutButtons.Padding = new Padding(6);
 
-                for (int i = kinds.Length - 1; i >= 0; i--)
+                // Right to left: No, then Yes.
+                foreach (bool yes in new[] { false, true })
                 {
-                    FlexibleMessageBoxButtonTextEventArgs args = new FlexibleMessageBoxButtonTextEventArgs(kinds[i], buttonTexts[kinds[i]]);
-                    GetCustomButtonText?.Invoke(null, args);
+                    FlexibleMessageBoxButtonTextEventArgs args = new FlexibleMessageBoxButtonTextEventArgs(yes ? 2 : 3, yes ? "Yes" : "No");
+                    if (GetCustomButtonText != null) GetCustomButtonText(null, args);
 
                     Button b = new Button();
                     b.Text = args.Text;
                     b.AutoSize = true;
-                    b.DialogResult = buttonResults[kinds[i]];
+                    b.DialogResult = yes ? DialogResult.Yes : DialogResult.No;
                     layoutButtons.Controls.Add(b);
-                    if (i == 0)
+                    if (yes)
                     {
                         form.AcceptButton = b;
                     }
-                    if (b.DialogResult == DialogResult.Cancel || b.DialogResult == DialogResult.No || kinds.Length == 1)
+                    else
                     {
                         form.CancelButton = b;
                     }

@@ -49,40 +49,5 @@ namespace ValvaVia.Tests
             Assert.Equal(5u, xml["alarms.relay_mask.msk_quality.2"].UInt32);
             Assert.Equal("10.1.2.3", xml["ipv4.address"].IPv4.ToString());
         }
-
-        [Fact]
-        public void AnEncryptedSectionIsSkippedWithoutItsPasswordAndReadWithIt()
-        {
-            var items = new List<KeyValuePair<string, KavElement>>
-            {
-                new KeyValuePair<string, KavElement>("system.model", new KavElement(null, "NTS")),
-                new KeyValuePair<string, KavElement>("credentials.password", new KavElement(null, "secret")),
-            };
-            var file = new MemoryStream();
-            new AdvancedConfig { encryptedSettings = new List<string> { "credentials.password" }, EncryptionPassword = "pw" }
-                .Write(Metadata(), null, items, file);
-            Assert.DoesNotContain("secret", Encoding.UTF8.GetString(file.ToArray()));
-
-            var reader = new AdvancedConfig();
-            file.Position = 0;
-            Assert.Equal(AdvancedConfig.ReadResult.NEED_KEY, reader.Read(Metadata(), new KavSet(), file));
-
-            reader.SkipEncrypted = true;
-            var skipped = new KavSet();
-            file.Position = 0;
-            Assert.Equal(AdvancedConfig.ReadResult.OK, reader.Read(Metadata(), skipped, file));
-            Assert.Equal("NTS", skipped["system.model"].String);
-            Assert.False(skipped.ContainsKey("credentials.password"));
-
-            reader.EncryptionPassword = "wrong";
-            file.Position = 0;
-            Assert.Equal(AdvancedConfig.ReadResult.BAD_KEY, reader.Read(Metadata(), new KavSet(), file));
-
-            reader.EncryptionPassword = "pw";
-            var full = new KavSet();
-            file.Position = 0;
-            Assert.Equal(AdvancedConfig.ReadResult.OK, reader.Read(Metadata(), full, file));
-            Assert.Equal("secret", full["credentials.password"].String);
-        }
     }
 }

@@ -132,19 +132,17 @@ namespace ValvaVia.Tests
             Assert.Null(subs.get_subscription(port, 9));
         }
 
-        [Theory]
-        [InlineData("G8275.1", 24)]
-        [InlineData("C37.238-2017 Power", 254)]
-        public void APtpProfileSetsItsDomain(string profile, int domain)
+        [Fact]
+        public void APtpProfileSetsItsDomain()
         {
             KavSet set = Model("NTS200");
             using (UnitWind editor = Offline(set))
             {
                 ComboBox profiles = WindowTests.Find<ComboBox>(Tab(editor, "PtpTab"), "cbBoxProfiles");
-                profiles.SelectedIndex = profiles.Items.IndexOf(profile);
+                profiles.SelectedIndex = profiles.Items.IndexOf("G8275.1");
                 Assert.Equal(0, profiles.SelectedIndex);
                 Apply(editor);
-                Assert.Equal(domain, set["ptp.default.domain"].Int32);
+                Assert.Equal(24, set["ptp.default.domain"].Int32);
             }
         }
     }

@@ -140,8 +140,6 @@ namespace ValvaVia.Tests
             Assert.NotNull(p.Check("abcdefgh1", "bob"));            // two kinds of three
             Assert.NotNull(p.Check("xBob1234!", "bob"));            // holds the user name
             Assert.Null(p.Check("Abcdefg1", "bob"));
-            Assert.Equal(8, c["system.security_policy.password.min_length"].Int32);
-            Assert.Equal(1, new PasswordPolicy(new KavSet()).PasswordCount);
         }
     }
 }

@@ -50,7 +50,7 @@ namespace Solrenor.UnitWindow
             {
                 case TelecomPort.T1J1E1.T1_Mode:
                 case TelecomPort.T1J1E1.J1_Mode:
-                    // Controls whose access is Never stay hidden; the mode change only swaps
+                    // Controls whose access is None stay hidden; the mode change only swaps
                     // visibility for boxes that may be shown.
                     if (base.MyStaticElements["cbFreq1"].AccessRights[0] != KAV.KavElement.AccessType.None)
                     {

@@ -138,7 +138,7 @@ namespace Solrenor.UnitWindow {
             // The mode is stored before anything else, because SetBoundComboBox, GetBoundComboBox,
             // and the change handlers all read it.
             modeT1J1E1 = mode;
-            // Sections whose first access right is Na are left untouched, so their controls keep
+            // Sections whose first access right is None are left untouched, so their controls keep
             // their designer visibility.
             if (MyStaticElements["cbFormat"].AccessRights[0] != KAV.KavElement.AccessType.None) {
                 Format_T1J1E1(mode);
