@@ -64,6 +64,26 @@ namespace KAV
                 set.SetAccess(key, value.Access, value.Tag);
             }
         }
+
+        /// <summary>
+        /// The reverse of update_sub_values: sets name's value in set from the name.bit_x and
+        /// name.msk_x fields that changes holds.
+        /// </summary>
+        public void update_value(KavSet set, string name, KavSet changes)
+        {
+            ObjectName parent = new ObjectName(name);
+            uint v = set[name].UInt32;
+            foreach (var field in fields)
+            {
+                KavElement fieldValue;
+                if (changes.TryGetValue(parent.AltName(parent.NameOnly + "." + field.Item1).Full, out fieldValue))
+                {
+                    uint mask = (uint)((1UL << field.Item3) - 1) << field.Item2;
+                    v = (v & ~mask) | ((fieldValue.UInt32 << field.Item2) & mask);
+                }
+            }
+            set.Set(name, v);
+        }
     }
 
     /// <summary>

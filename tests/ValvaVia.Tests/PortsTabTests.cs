@@ -48,6 +48,18 @@ namespace ValvaVia.Tests
             }
         }
 
+        [Fact]
+        public void ARelayTickAppliedOfflineChangesTheMask()
+        {
+            KavSet set = NetworkTabTests.Model("TCG02G");
+            using (UnitWind editor = NetworkTabTests.Offline(set))
+            {
+                WindowTests.Find<CheckBox>(NetworkTabTests.Tab(editor, "AlarmConfigTab"), "cb_6_4").Checked = true;
+                NetworkTabTests.Apply(editor);
+                Assert.Equal(8u | 1u << 6, set["alarms.relay_mask.4"].UInt32);
+            }
+        }
+
         static string[] Editors(KavSet set)
         {
             return SpecificProduct.GetProductInfo(set).GetPortsEditDialogs((n, f, t) => true, set).Select(x => x.GetType().Name).ToArray();
