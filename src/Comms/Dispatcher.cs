@@ -196,14 +196,14 @@ namespace Comms
         }
 
         /// <summary>
-        /// Stores the set as one batch. After system.restart the coming loss of the clock counts
-        /// as requested; after a change of one's own keys the session ends with PASS_CHANGE.
+        /// Stores the set as ConfigHelpers.store_config does (a TNC clock's banner goes into its
+        /// "user" file, which the login reads). After system.restart the coming loss of the clock
+        /// counts as requested; after a change of one's own keys the session ends with PASS_CHANGE.
         /// </summary>
         public async Task<Result> Set(KavSet set)
         {
             string oldAddress = ConnectionInfo.RemoteAddress;
-            List<KeyValuePair<string, KavElement>> values = set.ToList();
-            Result res = await Call(c => conn.Set(values, c)).ConfigureAwait(false);
+            Result res = await Call(c => Task.Run(() => Solrenor.Config.ConfigHelpers.store_config(conn, metadata, set, null, c))).ConfigureAwait(false);
             if (res == Result.OK)
             {
                 if (set.ContainsKey("system.restart"))

@@ -147,6 +147,50 @@ namespace ValvaVia.Tests
         }
 
         [Fact]
+        public void ABannerAppliedIsTheBannerTheNextLoginShows()
+        {
+            using (var clock = new StandIn())
+            {
+                Setup(clock);
+                using (Discovery discovery = OpenDiscovery())
+                {
+                    UnitWind editor = Connect(discovery, clock.Address, "Password");
+                    TabControl tabs = Find<TabControl>(editor, "tcTabs");
+                    tabs.SelectedTab = tabs.TabPages["MaintenanceTab"];
+                    using (Answer(f =>
+                    {
+                        if (f is BannerWindow)
+                        {
+                            Find<TextBox>(f, "tbBanner").Text = "Authorised users only";
+                            Find<Button>(f, "pbOK").PerformClick();
+                        }
+                        Accept(f);
+                    }))
+                    {
+                        Find<Button>(editor, "bLoginBanner").PerformClick();
+                        Find<Button>(editor, "bApply").PerformClick();
+                    }
+                    editor.Close();
+
+                    string shown = null;
+                    using (Answer(f =>
+                    {
+                        if (f is CustomMessageBox)
+                        {
+                            shown = Find<Label>(f, "lText").Text;
+                            Find<Button>(f, "bLeft").PerformClick();
+                        }
+                    }))
+                    {
+                        editor = Connect(discovery, clock.Address, "Password");
+                    }
+                    Assert.Equal("Authorised users only", shown);
+                    editor.Close();
+                }
+            }
+        }
+
+        [Fact]
         public void TheBpaTabShowsOnlyWithTheOptionAndSendsTheStation()
         {
             Setup();
