@@ -3,7 +3,8 @@
 // 127.0.0.1. It holds the objects of one built-in model config (OfflineData/<model>.csv, typed
 // through objects_list.txt), has users with passwords (factory admin / Password), applies Sets,
 // serves the "user" and "log" files, restarts and resets when told, moves its GNSS satellites,
-// NTP/PTP counters and holdover alarms over time, and always refuses a licence install.
+// NTP/PTP counters, holdover alarms and fibre input quality over time, and always refuses a
+// licence install.
 //
 //   mono StandInClock.exe <port> [model]      (model: a file name in OfflineData without .csv)
 using System;
@@ -116,7 +117,6 @@ namespace StandInClock
             // Each stand-in is its own clock: its MAC and serial follow its port.
             Put("system.mac_address", String.Format("02:00:00:00:{0:X2}:{1:X2}", (port >> 8) & 0xFF, port & 0xFF));
             Put("system.serial_number", (Str("system.serial_number") ?? "SI") + "-" + port);
-            Put("system.protocol_version", "2");
             Put("system.engine_id.auth", BitConverter.ToString(engineId).Replace("-", ""));
             Put("snmp.engineBoots", boots.ToString());
             Put("system.licenses.install", "");
@@ -282,6 +282,7 @@ namespace StandInClock
             PutIfHas("ntp.peer.requests_sent", (uint)(t / 16));
             PutIfHas("ntp.peer.responses_received", (uint)(t / 16));
             PutIfHas("ptp.port.state.1", t < 15 ? 5u : 9u);
+            PutIfHas("input.irig.ieee1344.quality.fibre", ((int)t / 15) % 3);
             PutIfHas("ptp.current.offset_from_master", BitConverter.GetBytes((long)(40 * Math.Sin(t / 5) * 65536)).Reverse().ToArray());
             PutIfHas("ptp.current.mean_path_delay", BitConverter.GetBytes((long)((1200 + 30 * Math.Sin(t / 7)) * 65536)).Reverse().ToArray());
             PutIfHas("ptp.port.mean_path_delay.1", BitConverter.GetBytes((long)((1200 + 30 * Math.Sin(t / 7)) * 65536)).Reverse().ToArray());
