@@ -23,14 +23,14 @@ namespace Solrenor.UnitWindow
             portName = name.Split('-').First().Trim(); 
             MyName = name;
             outputKind = OutputKind.IRIGB_DCLS;
-            // This element has no setter or getter; it only links the indexed type key to the
+            // This element has no setter or getter; it only links the indexed IRIG-B key to the
             // group box.
             MyStaticElements.Add("cbIrigMonitor",
                 new UserElement(index,
                                 null,
                                 null,
                                 new string[] { 
-                                    "output.type.{0}"
+                                    "output.irig.ieee1344_extensions.{0}"
                                 },
                                 new Control[] { gbConfig }));
             MyStaticElements.Add("cbSuppressWhen", new UserElement(
