@@ -41,11 +41,11 @@ namespace ValvaVia.Tests
             return port;
         }
 
-        public StandIn()
+        public StandIn(string model = "NTS200")
         {
             Address = "127.0.0.1:" + FreePort();
             process = Process.Start(new ProcessStartInfo("mono",
-                "\"" + Path.Combine(Root, "stubs", "StandInClock", "bin", "StandInClock.exe") + "\" " + Address.Split(':')[1] + " NTS200")
+                "\"" + Path.Combine(Root, "stubs", "StandInClock", "bin", "StandInClock.exe") + "\" " + Address.Split(':')[1] + " " + model)
             { UseShellExecute = false, RedirectStandardOutput = true });
             for (int i = 0; i < 40 && new ClockDiscovery().QueryClock(511, Address).Result == null; i++)
             {

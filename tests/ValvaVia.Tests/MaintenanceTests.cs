@@ -15,7 +15,7 @@ using static ValvaVia.Tests.WindowTests;
 
 namespace ValvaVia.Tests
 {
-    /// <summary>The maintenance tab against the stand-in clock, its event log, and the BPA tab.</summary>
+    /// <summary>The maintenance tab against the stand-in clock, its event log, and the BPA tab of a BPA clock.</summary>
     public class MaintenanceTests
     {
         /// <summary>Connects to a fresh stand-in, applies a new unit name on the maintenance tab, runs the body, closes.</summary>
@@ -147,30 +147,36 @@ namespace ValvaVia.Tests
         }
 
         [Fact]
-        public void TheBpaTabShowsOnlyWithTheOptionAndSendsTheStation()
+        public void ABpaClockShowsTheBpaTabAndAStationIdAppliedThereReachesTheClock()
         {
-            Setup();
-            KavSet set;
-            using (Stream csv = File.OpenRead(Path.Combine(StandIn.Root, "src", "ValvaVia", "OfflineData", "TCG02G.csv")))
+            using (var clock = new StandIn("TCG02G-BPA"))
             {
-                set = Program.LoadOfflineConfig(csv);
-            }
-            using (UnitWind editor = new UnitWind(null, set, x => { }))
-            {
-                Assert.DoesNotContain("BPA", Find<TabControl>(editor, "tcTabs").TabPages.Cast<TabPage>().Select(x => x.Text));
-            }
-            set.Set("host.options.bpa", true);
-            using (UnitWind editor = new UnitWind(null, set, x => { }))
-            {
-                editor.Show();
-                Assert.Contains("BPA", Find<TabControl>(editor, "tcTabs").TabPages.Cast<TabPage>().Select(x => x.Text));
-                Find<NumericUpDown>(editor, "nudStationID").Value = 10;
-                Assert.Equal("Hex: 0xA", Find<Label>(editor, "lStationHex").Text);
-                Assert.True(Find<Button>(editor, "bApply").Enabled);
-                var changed = new KavSet();
-                editor.FindTabs<BpaTab>().Single().GetStaticValues(changed, false);
-                Assert.Equal(new[] { "serial.bpa.station_id.1" }, changed.Keys);
-                Assert.Equal(10, changed["serial.bpa.station_id.1"].Int32);
+                Setup(clock);
+                Discovery discovery = OpenDiscovery();
+                UnitWind editor = null;
+                try
+                {
+                    editor = Connect(discovery, clock.Address, "Password");
+                    TabControl tabs = Find<TabControl>(editor, "tcTabs");
+                    tabs.SelectedTab = tabs.TabPages["BpaTab"];
+                    Assert.Equal("BPA", tabs.SelectedTab.Text);
+                    Find<NumericUpDown>(editor, "nudStationID").Value = 10;
+                    Assert.Equal("Hex: 0xA", Find<Label>(editor, "lStationHex").Text);
+                    using (Answer(Accept))
+                    {
+                        Find<Button>(editor, "bApply").PerformClick();
+                    }
+                    Assert.True(Until(() => !Find<Button>(editor, "bApply").Enabled, 5000));
+                    Assert.Equal(10, CommsTests.ReadBack(clock.Address)["serial.bpa.station_id.1"].Int32);
+                }
+                finally
+                {
+                    if (editor != null)
+                    {
+                        editor.Close();
+                    }
+                    discovery.Dispose();
+                }
             }
         }
     }

@@ -48,6 +48,23 @@ namespace ValvaVia.Tests
             }
         }
 
+        [Fact]
+        public void TheT1E1PortEditorOpensAndAnEditInItIsApplied()
+        {
+            KavSet set = NetworkTabTests.Model("TCG02G-T1E1");
+            using (UnitWind editor = NetworkTabTests.Offline(set))
+            {
+                UserTabControl ports = NetworkTabTests.Tab(editor, "PortsTab");
+                ((TabControl)ports.BaseTabPage.Parent).SelectedTab = ports.BaseTabPage;
+                TelecomPort telecom = editor.FindTabs<TelecomPort>().Single();
+                WindowTests.Find<ListBox>(ports, "portlistBox").SelectedItem = telecom;
+                Assert.True(telecom.Visible);
+                WindowTests.Find<CheckBox>(editor.FindTabs<TelecomDataPort>("P15").Single(), "cbHiZ").Checked = true;
+                NetworkTabTests.Apply(editor);
+                Assert.True(set["telecoms.high_impedance_output.1"].Bool);
+            }
+        }
+
         static string[] Editors(KavSet set)
         {
             return SpecificProduct.GetProductInfo(set).GetPortsEditDialogs((n, f, t) => true, set).Select(x => x.GetType().Name).ToArray();
