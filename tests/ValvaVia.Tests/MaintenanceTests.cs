@@ -196,11 +196,9 @@ namespace ValvaVia.Tests
             using (var clock = new StandIn("TCG02G-BPA"))
             {
                 Setup(clock);
-                Discovery discovery = OpenDiscovery();
-                UnitWind editor = null;
-                try
+                using (Discovery discovery = OpenDiscovery())
                 {
-                    editor = Connect(discovery, clock.Address, "Password");
+                    UnitWind editor = Connect(discovery, clock.Address, "Password");
                     TabControl tabs = Find<TabControl>(editor, "tcTabs");
                     tabs.SelectedTab = tabs.TabPages["BpaTab"];
                     Assert.Equal("BPA", tabs.SelectedTab.Text);
@@ -212,14 +210,7 @@ namespace ValvaVia.Tests
                     }
                     Assert.True(Until(() => !Find<Button>(editor, "bApply").Enabled, 5000));
                     Assert.Equal(10, CommsTests.ReadBack(clock.Address)["serial.bpa.station_id.1"].Int32);
-                }
-                finally
-                {
-                    if (editor != null)
-                    {
-                        editor.Close();
-                    }
-                    discovery.Dispose();
+                    editor.Close();
                 }
             }
         }
