@@ -24,7 +24,6 @@ namespace JR.Utils.GUI.Forms
 
     public class FlexibleMessageBox
     {
-
         public static event EventHandler<FlexibleMessageBoxButtonTextEventArgs> GetCustomButtonText;
 
         public static DialogResult Show(string text, string caption, MessageBoxButtons buttons)

@@ -361,9 +361,12 @@ namespace Solrenor.UnitWindow
 
             config.Set(send, false);
             // Offline, the flag sub-keys set their bit-mask object's value, as a clock does.
-            foreach (KeyValuePair<string, KavElement> kv in config.Where(x => MyDispatcher == null && x.Value.Constraints is KavBitMaskConstraints))
+            if (MyDispatcher == null)
             {
-                ((KavBitMaskConstraints)kv.Value.Constraints).update_value(config, kv.Key, send);
+                foreach (KeyValuePair<string, KavElement> kv in config.Where(x => x.Value.Constraints is KavBitMaskConstraints))
+                {
+                    ((KavBitMaskConstraints)kv.Value.Constraints).update_value(config, kv.Key, send);
+                }
             }
             foreach (UserTabControl tab in tabs)
             {
