@@ -77,6 +77,31 @@ namespace ValvaVia.Tests
             }
         }
 
+        [Fact]
+        public void TwoOutputsSuppressionAppliedOneAfterTheOtherBothStayOnTheClock()
+        {
+            using (var clock = new StandIn("TCG02G-T1E1"))
+            {
+                WindowTests.Setup(clock);
+                using (Discovery discovery = WindowTests.OpenDiscovery())
+                {
+                    UnitWind editor = WindowTests.Connect(discovery, clock.Address, "Password");
+                    foreach (var port in new[] { "P5 ", "P10-P12 " }.Select((p, i) => new { p, i }))
+                    {
+                        SuppressibleOutput output = editor.FindTabs<SuppressibleOutput>().Single(x => x.PanelName.StartsWith("OUTPUT - " + port.p));
+                        WindowTests.Find<ComboBox>(output, "cbSuppressWhen").SelectedIndex = port.i + 1;
+                        using (WindowTests.Answer(WindowTests.Accept))
+                        {
+                            WindowTests.Find<Button>(editor, "bApply").PerformClick();
+                        }
+                        Assert.True(WindowTests.Until(() => !WindowTests.Find<Button>(editor, "bApply").Enabled, 5000));
+                    }
+                    Assert.Equal(576u, CommsTests.ReadBack(clock.Address)["output.suppressible_outputs"].UInt32);
+                    editor.Close();
+                }
+            }
+        }
+
         static string[] Editors(KavSet set)
         {
             return SpecificProduct.GetProductInfo(set).GetPortsEditDialogs((n, f, t) => true, set).Select(x => x.GetType().Name).ToArray();

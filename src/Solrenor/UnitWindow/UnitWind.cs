@@ -312,15 +312,20 @@ namespace Solrenor.UnitWindow
 
         private void bApply_Click(object sender, EventArgs e)
         {
+            // The editors change a copy of the clock's values, so a key that packs several
+            // ports (output.suppressible_outputs) keeps the bits of the ports not edited.
             KavSet edited = new KavSet();
+            edited.Set(config, false);
             foreach (UserTabControl tab in tabs)
             {
                 tab.GetStaticValues(edited, false);
             }
+            Tuple<KavSet, KavSet, KavSet> diff = config.Difference(edited);
+            diff.Item1.Set(diff.Item3, false);
 
             // Each value goes out with the type, access and tag the config has for it.
             KavSet send = new KavSet();
-            foreach (KeyValuePair<string, KavElement> kv in edited)
+            foreach (KeyValuePair<string, KavElement> kv in diff.Item1)
             {
                 KavElement current;
                 if (config.TryGetValue(kv.Key, out current))
