@@ -320,16 +320,15 @@ namespace Solrenor.UnitWindow
             {
                 tab.GetStaticValues(edited, false);
             }
-            Tuple<KavSet, KavSet, KavSet> diff = config.Difference(edited);
-            diff.Item1.Set(diff.Item3, false);
 
-            // Each value goes out with the type, access and tag the config has for it.
+            // Each changed value goes out with the type, access and tag the config has for it.
             KavSet send = new KavSet();
-            foreach (KeyValuePair<string, KavElement> kv in diff.Item1)
+            foreach (KeyValuePair<string, KavElement> kv in edited)
             {
                 KavElement current;
                 if (config.TryGetValue(kv.Key, out current))
                 {
+                    if (current.SameValue(kv.Value)) continue;
                     send.Set(kv.Key, current);
                     send.Set(kv.Key, kv.Value.Value);
                 }
