@@ -47,6 +47,9 @@ namespace CommonForms
 			// an internal way of defining the order the items are listed in (based on their functionality)
 			internal uint orderHint = 0;
 
+			// the key whose value was replaced through Add Special, if any
+			internal string editedKey = null;
+
 			internal SettingInfo(string[] keys, uint orderHint, string name, string display)
 			{
 				this.keys = keys;
@@ -673,6 +676,7 @@ namespace CommonForms
 							if (setting.keys.Contains(dlg.Attribute))
 							{
 								setting.display = dlg.Value;
+								setting.editedKey = dlg.Attribute;
 								itm.SubItems[3].Text = dlg.Value;
 								exists = true;
 								break;
@@ -714,10 +718,10 @@ namespace CommonForms
 					{
 						string curKey = tmpkey;
 						KavElement element;
-						// Keys missing from the device config, such as added specials, get a new
-						// element carrying the displayed value, tagged with the entry's order
-						// hint.
-						if (!config.TryGetValue(curKey, out element))
+						// Keys missing from the device config, such as added specials, and keys
+						// whose value was replaced through Add Special get a new element carrying
+						// the displayed value, tagged with the entry's order hint.
+						if (curKey == si.editedKey || !config.TryGetValue(curKey, out element))
 						{
 							element = new KavElement(null, si.display);
 							element.Tag = si.orderHint;
