@@ -158,8 +158,14 @@ namespace Comms
         public byte[] read_bytes(int max)
         {
             byte[] raw = new byte[max];
-            // The number of bytes actually read is ignored. A short read leaves trailing zeros.
-            input.Read(raw, 0, max);
+            // Reads until max bytes arrive. Only end of stream stops it early, leaving trailing zeros.
+            int got = 0;
+            while (got < max)
+            {
+                int n = input.Read(raw, got, max - got);
+                if (n <= 0) break;
+                got += n;
+            }
             return raw;
 
         }
