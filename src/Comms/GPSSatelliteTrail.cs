@@ -39,8 +39,8 @@ namespace Comms
         public SatCord(int tDelta)
         {
             // An all-ones elevation byte marks a discontinuity record; the time delta is shifted
-            // into the same bits and then ORed with the marker.
-            raw = (uint)(tDelta << eShift) | eMask;
+            // above the marker bits and then ORed with the marker.
+            raw = (uint)(tDelta << aShift) | eMask;
         }
         #region Masking Values
         /// <summary>
@@ -118,11 +118,11 @@ namespace Comms
         {
             get
             {
-                // For discontinuity records the whole raw value is returned, including the low
-                // marker bits.
+                // For discontinuity records the raw value above the low marker bits is
+                // returned.
                 if ((raw & eMask) == eMask) // frame-discontinuity
                 {
-                    return (int)(raw >> eShift);
+                    return (int)(raw >> aShift);
                 }
                 else // standard satellite position
                 {
@@ -169,10 +169,10 @@ namespace Comms
         /// <returns></returns>
         public double x(double width) {
             double width12 = width / 2;
-            // The azimuth and elevation getters already divide by 2, so halving again here gives a
-            // quarter of the stored angle. The radius is (90 - elev)/91, so the horizon lands just
+            // The azimuth and elevation getters already divide by 2, so the values are used as
+            // they are here. The radius is (90 - elev)/91, so the horizon lands just
             // inside the edge.
-            double ret = (Math.Sin( deg_rad( azimuth / 2 ) ) * ((90 - elevation / 2) / 91))*width12 + width12;
+            double ret = (Math.Sin( deg_rad( azimuth ) ) * ((90 - elevation) / 91))*width12 + width12;
             return ret;
         }
         /// <summary>
@@ -182,7 +182,7 @@ namespace Comms
         /// <returns></returns>
         public double y(double height) {
             double height12 = height / 2;
-            return (-Math.Cos(deg_rad(azimuth / 2)) * ((90 - elevation / 2) / 91)) * height12 + height12;
+            return (-Math.Cos(deg_rad(azimuth)) * ((90 - elevation) / 91)) * height12 + height12;
         }
     }
 
@@ -219,12 +219,10 @@ namespace Comms
                 }
                 else
                 {
-                    if (marker == head) { return false; }
                     marker++;
-                    // Stops before coming back round to head, so a full trail yields at most max -
-                    // 1 items, each visited once.
-                    if (marker == head) { return false; }
                     if (marker == max) { marker = 0; }
+                    // Stops on coming back round to head, so each item is visited once.
+                    if (marker == head) { return false; }
                 }
                 return true;
             }
