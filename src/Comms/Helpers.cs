@@ -21,7 +21,7 @@ namespace Comms
             foreach (char ch in str)
             {
                 // Shifting a byte drops the high nibble, so only the last two digits survive.
-                parsebuffer <<= 4;
+                if (":- ,\n\r".IndexOf(ch) < 0) parsebuffer <<= 4;
                 if (ch >= '0' && ch <= '9')
                 {
                     parsebuffer |= (byte)(ch - '0');
@@ -82,7 +82,7 @@ namespace Comms
             }
             if (lookup && src == null)
             {
-                IPAddress[] hosts = Dns.GetHostAddresses(address);
+                IPAddress[] hosts = Dns.GetHostAddresses(ipParts.Length >= 2 ? String.Join(":", ipParts, 0, ipParts.Length - 1) : address);
                 if (hosts.Length > 0)
                 {
                     src = hosts[0];
@@ -125,8 +125,8 @@ namespace Comms
             }
             if (IP == null)
             {
-                // The whole string, port included, is passed to DNS.
-                IPAddress[] hosts = Dns.GetHostAddresses(address);
+                // Only the host part, without the port, is passed to DNS.
+                IPAddress[] hosts = Dns.GetHostAddresses(ipParts.Length >= 2 ? String.Join(":", ipParts, 0, ipParts.Length - 1) : address);
                 if (hosts.Length > 0)
                 {
                     IP = hosts[0];
@@ -141,7 +141,7 @@ namespace Comms
 
         /// <summary>
         /// Returns TAI-UTC in seconds: 10 before the first entry, plus one per change date on or
-        /// before the given time, e.g. 37 from mid-2015 on. change receives the most recent date,
+        /// before the given time, e.g. 37 from 2017 on. change receives the most recent date,
         /// or MinValue if none.
         /// </summary>
         public static int LeapSeconds(DateTime at, out DateTime change)
@@ -176,6 +176,7 @@ namespace Comms
                         , new DateTime(2008, 12, 31)
                         , new DateTime(2012,  6, 30)
                         , new DateTime(2015,  6, 30)
+                        , new DateTime(2016, 12, 31)
                     };
 
             // Change dates are compared against UTC, so local times are converted first.

@@ -143,6 +143,10 @@ namespace ValvaVia.Tests
                 string output = Run(TempDir(), a.Address + "," + a.Address, "/d /t " + a.Address);
 
                 Assert.Equal(1, Count(output, "address: " + a.Address));
+
+                // A clock named by host name and port is found too.
+                output = Run(TempDir(), "localhost:" + a.Address.Split(':')[1], "/d");
+                Assert.Equal(1, Count(output, "address: " + a.Address));
             }
         }
 
