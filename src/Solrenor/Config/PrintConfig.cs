@@ -139,9 +139,10 @@ namespace Solrenor.Config
 						{
 							document.Print();
 						}
-						catch (Exception)
+						catch (Exception ex)
 						{
-
+							textPages = null;
+							MessageBox.Show(owner, ex.Message, documentName, MessageBoxButtons.OK, MessageBoxIcon.Error);
 						}
 					}
 				}
