@@ -142,7 +142,8 @@ namespace ValvaVia.Tests
             KavSet set = Model();
             string file = Path.GetTempFileName();
             File.WriteAllText(file, "# simple\nclock.name: Lab clock 7\ngps.antenna_cable_delay: 55\nsync.holdover_seconds: 600\ntime.localtime.dst.start.type: relative\n"
-                + "time.localtime.dst.start.time: 02:30\ntime.localtime.dst.start.month: March\ntime.localtime.dst.start.week: last\ntime.localtime.dst.start.dow: Sunday\n");
+                + "time.localtime.dst.start.time: 02:30\ntime.localtime.dst.start.month: March\ntime.localtime.dst.start.week: last\ntime.localtime.dst.start.dow: Sunday\n"
+                + "time.localtime.dst.end.type: relative\ntime.localtime.dst.end.time: 03:00\ntime.localtime.dst.end.month: July\ntime.localtime.dst.end.week: first\ntime.localtime.dst.end.dow: Sunday\n");
             using (UnitWind editor = new UnitWind(null, set, x => { }))
             {
                 KavSet loaded = editor.read_config_file(file);
@@ -151,6 +152,7 @@ namespace ValvaVia.Tests
                 Assert.Equal("55", loaded["gps.cable_delay"].String);
                 Assert.Equal("600", loaded["clock.sync_alarm_holdoff"].String);
                 Assert.Equal(new[] { "3", "2", "30", "5", "1" }, new[] { "month", "time.hour", "time.minute", "instance", "day_of_week" }.Select(k => loaded["localtime.ldt_on." + k].String));
+                Assert.Equal("7", loaded["localtime.ldt_off.month"].String);
 
                 // Only what differs from the model and may be written goes to the review.
                 KavSet send = editor.loaded_changes(loaded);

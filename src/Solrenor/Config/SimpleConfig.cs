@@ -53,10 +53,11 @@ namespace Solrenor.Config
         {
             string[] months = { "j", "f", "mar", "ap", "may", "jun", "jul", "au", "s", "o", "n", "d" };
 
-            for (int i = 0; i < months.Length; i++)
+            for (int i = months.Length - 1; i >= 0; i--)
             {
-                // Prefix match in list order, case-insensitive: "mar" before "may" keeps March and
-                // May apart, and a single "j" means January. No match returns 1.
+                // Prefix match from the end of the list, case-insensitive: "jun" and "jul" are tried
+                // before "j", "mar" and "may" stay apart, and a single "j" means January. No match
+                // returns 1.
                 if (input.Length >= months[i].Length && input.Substring(0, months[i].Length).ToLower() == months[i])
                 {
                     return i + 1;
@@ -948,7 +949,7 @@ namespace Solrenor.Config
                     {
                         foreach (string ccc in c)
                         {
-                            if (ccc.Substring(0, 2) != "0x")
+                            if (ccc.Length < 2 || ccc.Substring(0, 2) != "0x")
                             {
                                 bks.Clear();
                                 break;
