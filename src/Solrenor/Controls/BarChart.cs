@@ -195,6 +195,8 @@ namespace Solrenor.Controls
             if (MyBars.Count > 0)
             {
                 CalculateBarWidth();
+                int offsetMax = (int)((MyBars.Count - (int)Math.Floor((double)this.Width / barWidth)) * barWidth);
+                if (offset > offsetMax) { offset = Math.Max(0, offsetMax); this.Invalidate(); }
             }
             base.OnResize(e);
         }
