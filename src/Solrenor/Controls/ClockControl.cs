@@ -79,6 +79,8 @@ namespace Solrenor.Controls
 		protected override void Dispose(bool disposing)
 		{
 			if (disposing) {
+				tick.Stop();
+				tick.Dispose();
 				if (face != null) {
 					face.Dispose();
 				}
@@ -250,6 +252,7 @@ namespace Solrenor.Controls
 		    }
 		    set {
 				colorBackground = value;
+				dirtyFace = true;
 				Invalidate();
 		    }
 		}
@@ -527,6 +530,11 @@ namespace Solrenor.Controls
 		    if (faceRect.Width > ( this.Width - indSize.Width * 2 )) {
 		    	faceRect.Width = (int)( this.Width - ( indSize.Width * 2 ) );
 		    	faceRect.Height = faceRect.Width;
+		    }
+		    // A face smaller than one pixel cannot be held in a bitmap.
+		    if (faceRect.Width < 1) {
+		    	faceRect.Width = 1;
+		    	faceRect.Height = 1;
 		    }
 		    
 		    faceRect.Y = Margin.Top;
