@@ -102,13 +102,15 @@ namespace Solrenor.Controls
         /// </summary>
         public void Off()
         {
+            if (offTimer != null)
+                offTimer.Stop();
             state = false;
             this.Refresh();
         }
 
         #region Private Event Handlers.
         /// <summary>
-        /// The tick toggles rather than turning the dot off. If Off or Toggle was called while the
+        /// The tick toggles rather than turning the dot off. If Toggle was called while the
         /// timer ran, the tick turns the dot back on.
         /// </summary>
         private void offTimer_Tick(object sender, EventArgs e)
