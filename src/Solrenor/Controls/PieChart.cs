@@ -30,6 +30,9 @@ namespace Solrenor.Controls
         public System.Collections.Generic.List<Color> colours = new System.Collections.Generic.List<Color>();
         public System.Collections.Generic.List<Brush> brushes = new System.Collections.Generic.List<Brush>();
 
+        // Target size while printing; null when painting on screen.
+        private Size? printSize;
+
         /// <summary>
         /// bounds gives the target position and size. Painting happens in local coordinates shifted
         /// by the bounds origin.
@@ -46,7 +49,15 @@ namespace Solrenor.Controls
                 g.TranslateTransform(bounds.Left, bounds.Top);
 
                 var pe = new PaintEventArgs(g, internalBounds);
-                this.OnPaint(pe);
+                this.printSize = internalBounds.Size;
+                try
+                {
+                    this.OnPaint(pe);
+                }
+                finally
+                {
+                    this.printSize = null;
+                }
             }
 
             ctx.ReleaseHdc(hdc);
@@ -89,21 +100,22 @@ namespace Solrenor.Controls
             this.UpdateBrushes();
 
             var size = new Rectangle();
+            var area = this.printSize ?? this.Size;
 
-            if (this.Width > this.Height)
+            if (area.Width > area.Height)
             {
                 // Landscape: a square of the control's height, centred horizontally.
-                size.Width = this.Height;
-                size.Height = this.Height;
-                size.X = (this.Width / 2) - (size.Width / 2);
+                size.Width = area.Height;
+                size.Height = area.Height;
+                size.X = (area.Width / 2) - (size.Width / 2);
                 size.Y = (0);
             }
             else
             {
-                size.Width = this.Width;
-                size.Height = this.Height;
+                size.Width = area.Width;
+                size.Height = area.Width;
                 size.X = 0;
-                size.Y = (this.Height / 2) - (size.Height / 2);
+                size.Y = (area.Height / 2) - (size.Height / 2);
             }
 
             // A zero total would make every sweep divide by zero, so a single full ellipse in the
