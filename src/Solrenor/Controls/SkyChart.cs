@@ -578,7 +578,11 @@ namespace Solrenor.Controls
             // In print mode the field is drawn as vectors on the target rather than copied from
             // the cached screen bitmap.
             if (printing)
+            {
+                e.Graphics.TranslateTransform(boundingRect.X, boundingRect.Y);
                 paintField(e.Graphics);
+                e.Graphics.TranslateTransform(-boundingRect.X, -boundingRect.Y);
+            }
             else
                 e.Graphics.DrawImage(field, boundingRect.X, boundingRect.Y);
 
