@@ -21,8 +21,7 @@ namespace Solrenor.UnitWindow
 			// is registered with the combo box so both are handled as one element.
 			MyStaticElements.Add("cbSuppressWhen", new UserElement(1, new NewDispatcher(SetSuppressWhen), new NewFetcher(GetSuppressWhen), new string[]{"output.suppressible_outputs"}, new Control[]{cbSuppressWhen, lSuppressWhen}));
 			
-			// Only this AM IRIG-B constructor sets MyUsesIrig; the DCAM/AC constructor leaves it
-			// at its inherited value.
+			// Both this AM IRIG-B constructor and the DCAM/AC constructor set MyUsesIrig.
 			MyUsesIrig = true;
 			
 			StringBuilder sb = new StringBuilder();
@@ -45,6 +44,7 @@ namespace Solrenor.UnitWindow
             portName = name;
             // DCAM selects the DC output kind; otherwise this port reports AC, not IRIGB_AM.
             outputKind = DCAM ? OutputKind.DC : OutputKind.AC;
+			MyUsesIrig = true;
 			MyStaticElements.Add("gbAMIRIG", new UserElement(1, null, null, new string[]{"output.irig.ieee1344_extensions.{0}"}, new Control[]{gbAMIRIG}));
 			MyStaticElements.Add("cbSuppressWhen", new UserElement(1, new NewDispatcher(SetSuppressWhen), new NewFetcher(GetSuppressWhen), new string[]{"output.suppressible_outputs"}, new Control[]{cbSuppressWhen, lSuppressWhen}));
 			
