@@ -224,6 +224,7 @@ namespace Solrenor.UnitWindow
         private SpecificProduct MyProduct;
         private TabPage PortAccessTab;
         public static String[] objectGroupNames;
+        private String[] tabObjectGroupNames;
         private Dictionary<int, string> networkPortNames;
         private GroupObjectAccess[] groupObjectAccess = null;
         private System.ComponentModel.IContainer components = null;
@@ -266,6 +267,7 @@ namespace Solrenor.UnitWindow
                 (from x in toolConfig.Keys
                  where x.StartsWith("group.access.") && x.EndsWith(".1") && !x.Contains("debug") && !x.Contains("sub_device")
                  select x.Split(new char[] { '.' })[2]).ToArray();
+            tabObjectGroupNames = objectGroupNames;
 
             foreach (string OGN in objectGroupNames)
             {
@@ -567,7 +569,7 @@ namespace Solrenor.UnitWindow
                 int group = (int)tvAccess.SelectedNode.Tag - 1;
                 // The category comes back from the upper-case suffix by lowering it. This works
                 // only when the config category names are already lower case.
-                int objectGroup = Array.IndexOf(objectGroupNames, val.ToLower());
+                int objectGroup = Array.IndexOf(tabObjectGroupNames, val.ToLower());
 
                 groupObjectAccess[group].SetObjectAccess(MyChangeFunct, objectGroup, name);
                 (layoutGroups.Controls["rbNone_" + val] as RadioButton).Checked =
@@ -604,13 +606,13 @@ namespace Solrenor.UnitWindow
 
         private void UpdateObjectAccess(GroupObjectAccess g)
         {
-            for (int i = 0; i < objectGroupNames.Length; i++)
+            for (int i = 0; i < tabObjectGroupNames.Length; i++)
             {
-                RadioButton rbN = layoutGroups.Controls["rbNone_" + objectGroupNames[i].ToUpper()]
+                RadioButton rbN = layoutGroups.Controls["rbNone_" + tabObjectGroupNames[i].ToUpper()]
                                                                 as RadioButton;
-                RadioButton rbRO = layoutGroups.Controls["rbReadOnly_" + objectGroupNames[i].ToUpper()]
+                RadioButton rbRO = layoutGroups.Controls["rbReadOnly_" + tabObjectGroupNames[i].ToUpper()]
                                                                 as RadioButton;
-                RadioButton rbRW = layoutGroups.Controls["rbReadWrite_" + objectGroupNames[i].ToUpper()]
+                RadioButton rbRW = layoutGroups.Controls["rbReadWrite_" + tabObjectGroupNames[i].ToUpper()]
                                                                 as RadioButton;
 
                 rbN.Checked = g.objectAccessGranted[i] == KavElement.AccessType.None;
