@@ -139,6 +139,9 @@ namespace Solrenor.UnitWindow
             // antenna uses 2 variables for low and high - but we only need one entry
             if (alarmType.StartsWith("antenna_"))
                 return "antenna";
+            // the two redundant ethernet flags share the redundant_eth relay row
+            else if (alarmType.StartsWith("redundant_eth"))
+                return "redundant_eth";
             else
                 return alarmType;
         }
@@ -195,7 +198,9 @@ namespace Solrenor.UnitWindow
                     if (me.AccessRights.First() != KAV.KavElement.AccessType.ReadWrite)
                         lvi2.ForeColor = System.Drawing.SystemColors.GrayText;
                     lvi2.Tag = identifier;
+                    lvAlarms.ItemChecked -= lvAlarm_ItemChecked;
                     lvi2.Checked = Value;
+                    lvAlarms.ItemChecked += lvAlarm_ItemChecked;
                     lvi2.UseItemStyleForSubItems = false;
                     lvi2.SubItems[1].ForeColor = System.Drawing.Color.Red;
                     MyChangeFunct(me.GetVariableNames, me.OldValue, lvi2.Checked.ToString());
@@ -362,7 +367,11 @@ namespace Solrenor.UnitWindow
 
             // Reverts the tick when any relay refused the change.
             if (!shouldCommit)
+            {
+                lvAlarms.ItemChecked -= lvAlarm_ItemChecked;
                 e.Item.Checked = !e.Item.Checked;
+                lvAlarms.ItemChecked += lvAlarm_ItemChecked;
+            }
         }
 
         protected override void Dispose(bool disposing)
