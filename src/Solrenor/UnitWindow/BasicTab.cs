@@ -874,7 +874,9 @@ namespace Solrenor.UnitWindow
 
             // Every availability check switches advanced options off; GetStaticValues reapplies
             // the last requested state.
+            bool requested = advancedEnabled;
             AdvancedOptions(false);
+            advancedEnabled = requested;
         }
 
         void IPAddressEnable(bool dhcp, bool linklocal)
