@@ -187,7 +187,7 @@ namespace Solrenor.UnitWindow
             if (FetchAll ||
                 (me.OldValue != null && me.OldValue != cbExtensions.Text))
             {
-                int value = cbExtensions.SelectedIndex;
+                int value = Math.Max(cbExtensions.SelectedIndex, 0);
                 // Mirrors SetExtensions: the first name takes the top bit, so index 2 writes afnor
                 // true, ieee1344 false.
                 int bit = 1 << (me.VariableNames.Length-1);
