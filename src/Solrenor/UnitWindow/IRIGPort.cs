@@ -82,7 +82,7 @@ namespace Solrenor.UnitWindow
             }
         }
         /// <summary>
-        /// Always writes an AM kind, IRIGB_ALT_AM for stream B and IRIGB_AM for A. It writes only
+        /// Writes the stream B or A kind in the AM or DCLS form chosen by isAM. It writes only
         /// when FetchAll is set or the stream differs from the loaded baseline. A null OldValue
         /// suppresses the write unless FetchAll is set.
         /// </summary>
@@ -90,11 +90,11 @@ namespace Solrenor.UnitWindow
         {
             if (radioStreamB.Checked)
             {
-                this.outputKind = OutputKind.IRIGB_ALT_AM;
+                this.outputKind = isAM ? OutputKind.IRIGB_ALT_AM : OutputKind.IRIGB_ALT_DCLS;
             }
             else
             {
-                this.outputKind = OutputKind.IRIGB_AM;
+                this.outputKind = isAM ? OutputKind.IRIGB_AM : OutputKind.IRIGB_DCLS;
             }
 
             if (FetchAll || ((me.OldValue != null) && (me.OldValue != radioStreamA.Checked.ToString())))
