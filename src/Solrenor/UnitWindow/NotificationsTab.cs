@@ -144,6 +144,7 @@ namespace Solrenor.UnitWindow {
 				// removed. An unknown row with this destination is ignored.
 				if (args.Sub.destination.Equals(IPAddress.Any)) {
 					lvSubscription.Items.Remove(found[0]);
+					bAdd.Enabled = subscriptions.can_add();
 					return;
 				} else {
 					item = found[0];
