@@ -187,7 +187,7 @@ namespace Solrenor.UnitWindow
             decimal parts = lastRecordedOffset[index];
 
             // Pick a suitable unit for displaying the offset.
-            int intpa = (int)(parts < 0 ? 0 - parts : parts);
+            long intpa = (long)(parts < 0 ? 0 - parts : parts);
 
             // A magnitude at Int32.MaxValue is shown as out of range instead of being scaled to a
             // unit.
