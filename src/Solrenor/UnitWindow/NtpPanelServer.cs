@@ -51,6 +51,7 @@ namespace Solrenor.UnitWindow {
             // On protocol version 1, intervals are picked from a fixed list. Otherwise they are
             // entered freely as hours, minutes and seconds, and the unused controls are hidden.
             var v1 = (config["system.protocol_version"].Int32 == 1);
+            isV1 = v1;
 
             // Both log-interval combos offer the same range, from -3 to 15.
             lcbSendMulticastsLog.SetLogRange(-3, 15);
