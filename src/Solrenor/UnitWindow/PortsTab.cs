@@ -320,9 +320,9 @@ namespace Solrenor.UnitWindow
                 value = AccuracyToInaccuracy[this.cbInaccuracyOptions.SelectedIndex];
             }
 
-            // Keeps the enable box in step with the combo. Setting Checked here can raise
+            // Keeps the enable box in step with the value sent. Setting Checked here can raise
             // cbInaccuracyThreshold_CheckedChanged.
-            if (this.cbInaccuracyOptions.SelectedIndex > 0)
+            if (value > 0)
             {
                 this.cbInaccuracyThreshold.Checked = true;
             }
