@@ -86,7 +86,7 @@ namespace Solrenor.UnitWindow
                     me.OldValue = BigNum.ToString();
                 }
 
-                me.Controls.First().Text = me.OldValue;
+                me.Controls.First().Text = BigNum.ToString();
                 MyChangeFunct(me.GetVariableNames, me.OldValue, BigNum.ToString());
             }
             catch { }
@@ -107,7 +107,9 @@ namespace Solrenor.UnitWindow
                 // ToByteArray is least significant first and minimal length. Resizing pads or cuts
                 // at the most significant end before the flip back to wire order. For example, 300
                 // gives {2C,01}, which becomes {2C,01,00,00,00,00} and then 00 00 00 00 01 2C.
+                int len = raw.Length;
                 Array.Resize<byte>(ref raw, 6);
+                for (int i = len; i < 6 && BigNum.Sign < 0; i++) raw[i] = 0xFF;
 
                 Array.Reverse(raw);
 
@@ -133,7 +135,7 @@ namespace Solrenor.UnitWindow
                     me.OldValue = BigNum.ToString();
                 }
 
-                me.Controls.First().Text = me.OldValue;
+                me.Controls.First().Text = BigNum.ToString();
                 MyChangeFunct(me.GetVariableNames, me.OldValue, BigNum.ToString());
             }
             catch { }
@@ -153,7 +155,9 @@ namespace Solrenor.UnitWindow
 
                 // Same layout as the offset limit but 8 bytes wide. 300 is sent as 00 00 00 00 00
                 // 00 01 2C.
+                int len = raw.Length;
                 Array.Resize<byte>(ref raw, 8);
+                for (int i = len; i < 8 && BigNum.Sign < 0; i++) raw[i] = 0xFF;
 
                 Array.Reverse(raw);
 
