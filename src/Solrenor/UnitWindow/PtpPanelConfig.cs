@@ -944,7 +944,6 @@ namespace Solrenor.UnitWindow
 					lcbSyncInterval.Value = -4;
 					lcbAdvertisedDelayRequestInterval.Value = -4;
 					lcbDelayRequestInterval.Value = -4;
-					lcbAdvertisedDelayRequestInterval.Value = 1;
 					g8265Store.full = false;
 					if (cbForcedSlave.Enabled)
 						cbForcedSlave.Checked = false;
