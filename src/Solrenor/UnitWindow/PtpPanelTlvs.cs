@@ -160,9 +160,10 @@ namespace Solrenor.UnitWindow
 
         private void UpdateGMIDRange()
         {
-            // The 16-bit range applies only when the revision box is both checked and visible. A
-            // hidden revision box always falls back to the 8-bit range, even when it is checked.
-            if (cbC37238Revision.Checked && cbC37238Revision.Visible)
+            // The 16-bit range applies only when the revision box is checked and its element is
+            // kept, so the box is shown. CheckFieldAvailability drops the element and hides the
+            // box when the clock lacks the key; a hidden tab page does not count.
+            if (cbC37238Revision.Checked && MyStaticElements.ContainsKey("cbC37238Revision"))
             {
                 lGmIdentity.Text = ResHelpers.R.S("net_ptp.tlv.label.gm_identity.16bit", "GM Identity");
                 // When Maximum is raised to 65535, the current value already fits, so no clamping
