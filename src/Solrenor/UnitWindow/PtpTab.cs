@@ -122,7 +122,7 @@ namespace Solrenor.UnitWindow
 				var firmwareVersion = kavEl.String.Substring(0, 3);
 				System.Globalization.NumberFormatInfo provider = new System.Globalization.NumberFormatInfo();
 				provider.NumberDecimalSeparator = ".";
-				if (Convert.ToDouble(firmwareVersion, provider) > 2.040) {		// v2.5.n and v2.6.n will be caught like this, expand if we foresee new major / minor version later
+				if (Convert.ToDouble(firmwareVersion, provider) > 2.4) {		// v2.5.n and v2.6.n will be caught like this, expand if we foresee new major / minor version later
 					profiles.Add(new Tuple<string, string>("c37238_2017", R.S("profile.c37238_2017", "C37.238-2017 Power")));
 				}
 			}
