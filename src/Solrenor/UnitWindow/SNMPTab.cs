@@ -165,7 +165,7 @@ namespace Solrenor.UnitWindow {
 
 		internal override void UpdateObjectsWithSubDeviceIndex(KeyValuePair<string, UserElement> work, int index) {
 			//Skip the group element
-			if (!work.Key.Contains("Group.")) {
+			if (!work.Key.Contains("CommunityGroup")) {
 				if (work.Value.VariableNames != null) {
 					for (int j = 0; j < work.Value.VariableNames.Length; j++) {
 						work.Value.VariableNames[j] = new Comms.ObjectName(work.Value.VariableNames[j], index).Full;
