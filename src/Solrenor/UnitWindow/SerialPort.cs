@@ -413,7 +413,7 @@ namespace Solrenor.UnitWindow
             String x = "";
             // An index outside the message list, such as "No String" or -1, leaves the description
             // empty.
-            if (index < strings.Count) x = strings[index].description;
+            if (index >= 0 && index < strings.Count) x = strings[index].description;
 
             rtbSerialStrings.Clear();
             Color com = rtbSerialStrings.ForeColor;
