@@ -184,7 +184,7 @@ namespace Solrenor.UnitWindow {
                     cbFormat_T1.Visible = false;
                     cbFormat_J1.Visible = false;
                     ttFormat.SetToolTip(cbFormat_E1, FormatE1);
-                    cbSSM.Visible = (cbFormat_E1.MySelectedIndex == 6);
+                    cbSSM.Visible = (cbFormat_E1.MySelectedIndex == 2);
                     break;
             }
         }
@@ -401,9 +401,8 @@ namespace Solrenor.UnitWindow {
         internal void FramingSelectedIndexChanged(object sender, EventArgs e) {
             BoundComboBox cbbs = (BoundComboBox) sender;
 
-            // The SSM check is shown for index 2 or 6 in any mode. This is wider than
-            // Format_T1J1E1, which checks 2 for T1/J1 and 6 for E1. So E1 index 2 shows SSM here
-            // but not after a mode change.
+            // The SSM check is shown for index 2 or 6 in any mode. Format_T1J1E1 checks 2 in
+            // every mode, so E1 index 2 shows SSM both here and after a mode change.
             cbSSM.Visible = (cbbs.MySelectedIndex == 2) || (cbbs.MySelectedIndex == 6);
             lEncoding.Visible = (cbbs.MySelectedIndex != 0);
             switch (modeT1J1E1) {
