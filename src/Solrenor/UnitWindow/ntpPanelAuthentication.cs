@@ -679,7 +679,7 @@ namespace Solrenor.UnitWindow {
 				if( key == null ) return true;
 				try {
 					// Check I can encode for error
-					foreach( char ch in new System.Text.UTF8Encoding().GetChars(key) ) {
+					foreach( char ch in new System.Text.UTF8Encoding(false, true).GetChars(key) ) {
 						// Any control character forces the key to be shown and edited as hex.
 						if( char.IsControl(ch) ) { return false; }
 					}
