@@ -61,7 +61,7 @@ namespace Solrenor.Windows
             if (changedConfig.TryGetValue("localtime.ldt_off.day_of_week", out ee))
             {
                 MessageBox.Show(ee.Value.ToString());
-                if ((uint)ee.Value == 0) // Need to create ee
+                if (ee.Value is uint && (uint)ee.Value == 0) // Need to create ee
                 {
                     KavElement eec = new KavElement(changedConfig, KavElement.Error.None);
                     if (changedConfig.TryGetValue("localtime.ldt_on.day_of_week", out toChange))
