@@ -354,6 +354,7 @@ namespace ValvaVia
                         parent = editor;
                     }
                     DialogResult res = timeoutForm.ShowDialog(parent);
+                    timeoutForm.Dispose();
 
                     // Cancel means the warning was closed without "Continue": either the user
                     // dismissed it or ConnectionLost closed it through Cancel. The same handler
@@ -962,16 +963,26 @@ namespace ValvaVia
 
                             // The chosen file is opened on the worker after the dialog has closed.
                             // The dialog object is only read here for its result.
-                            Stream inb = ofd.OpenFile();
+                            Stream inb = null;
+                            Tuple<int, int> res;
+                            try
+                            {
+                                inb = ofd.OpenFile();
 
-                            Tuple<int, int> res = discoHelper.load_clock_list(inb, cancel.Token);
-
-                            inb.Close();
-
-                            this.Invoke(new MethodInvoker(() =>
+                                res = discoHelper.load_clock_list(inb, cancel.Token);
+                            }
+                            finally
+                            {
+                                if (inb != null)
                                 {
-                                    wnd.Close();
-                                }));
+                                    inb.Close();
+                                }
+
+                                this.Invoke(new MethodInvoker(() =>
+                                    {
+                                        wnd.Close();
+                                    }));
+                            }
 
                             this.Invoke(new MethodInvoker(() =>
                             {
