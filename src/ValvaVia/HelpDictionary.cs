@@ -93,12 +93,16 @@ namespace ValvaVia
                     switch (line[i])
                     {
                         case '<':
+                            if (id != null && currentID == -1 && !line.Substring(i).StartsWith("</" + id.Substring(lastContext.Length + 1) + ">", StringComparison.Ordinal))
+                                continue; // part of the text, not the closing tag
                             if (currentID == -1)
                                 currentID = i + 1;
                             else
                                 breakLoop = true; //we can't handle anything to nested 
                             continue;
                         case '>':
+                            if (id != null && currentID == -1)
+                                continue; // part of the text
                             if (currentID < i && currentID != -1)
                             {
                                 // An opening tag is a "<" whose next character is not "/". A

@@ -24,11 +24,12 @@ namespace ValvaVia.Tests
         }
 
         [Fact]
-        public void AnAngleBracketInATextStopsTheParseKeepingWhatWasRead()
+        public void AnAngleBracketInATextIsPartOfTheText()
         {
-            var help = Read("*Discovery\n<a>one</a>\n<b>two > three</b>\n<c>four</c>\n");
+            var help = Read("*Discovery\n<a>one</a>\n<b>two > three < four</b>\n<c>four</c>\n");
             Assert.NotNull(help.GetHelpForControl("Discovery=a"));
-            Assert.Null(help.GetHelpForControl("Discovery=c"));
+            Assert.Equal("two > three < four" + System.Environment.NewLine, help.GetHelpForControl("Discovery=b"));
+            Assert.NotNull(help.GetHelpForControl("Discovery=c"));
         }
 
         [Fact]
