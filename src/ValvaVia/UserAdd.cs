@@ -68,11 +68,11 @@ namespace ValvaVia {
                 addedUser = manager.user(txtUser.Text);
                 addedUser.AuthIndex = 1;
                 addedUser.PrivIndex = 2;
-                addedUser.AuthPassword = "password";
+                addedUser.AuthPassword = tbDefaultPassword.Text;
 				// The privacy password gets the same default only when the caller asked for two
 				// passwords.
 				if (twoPasswords) {
-					addedUser.PrivPassword = "password";
+					addedUser.PrivPassword = tbDefaultPassword.Text;
 				}
 				DialogResult = DialogResult.OK;
             }
