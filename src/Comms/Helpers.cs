@@ -20,8 +20,9 @@ namespace Comms
             List<byte> data = new List<byte>();
             foreach (char ch in str)
             {
+                bool separator = ":- ,\n\r".IndexOf(ch) >= 0;
                 // Shifting a byte drops the high nibble, so only the last two digits survive.
-                if (":- ,\n\r".IndexOf(ch) < 0) parsebuffer <<= 4;
+                if (!separator) parsebuffer <<= 4;
                 if (ch >= '0' && ch <= '9')
                 {
                     parsebuffer |= (byte)(ch - '0');
@@ -34,13 +35,7 @@ namespace Comms
                 {
                     parsebuffer |= (byte)((ch - 'A') + 10);
                 }
-                if (ch != ':'
-                    && ch != '-'
-                    && ch != ' '
-                    && ch != ','
-                    && ch != '\n'
-                    && ch != '\r'
-                    )
+                if (!separator)
                 {
                     if (++parseddigits != 2)
                     {
