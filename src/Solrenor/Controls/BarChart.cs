@@ -189,14 +189,21 @@ namespace Solrenor.Controls
             if (barWidth > width * 1.5) { barWidth = (float)(width * 1.5); }
         }
 
+        /// <summary>
+        /// The largest scroll: the width of the slots beyond those that fit whole in the control.
+        /// </summary>
+        private int OffsetMax
+        {
+            get { return (int)((MyBars.Count - (int)Math.Floor((double)this.Width / barWidth)) * barWidth); }
+        }
+
         protected override void OnResize(EventArgs e)
         {
             // This guard keeps a resize before Initialize from dividing by zero.
             if (MyBars.Count > 0)
             {
                 CalculateBarWidth();
-                int offsetMax = (int)((MyBars.Count - (int)Math.Floor((double)this.Width / barWidth)) * barWidth);
-                if (offset > offsetMax) { offset = Math.Max(0, offsetMax); this.Invalidate(); }
+                if (offset > OffsetMax) { offset = Math.Max(0, OffsetMax); this.Invalidate(); }
             }
             base.OnResize(e);
         }
@@ -246,8 +253,6 @@ namespace Solrenor.Controls
             {
                 // Drag handling. The handle position is never stored; only offset changes, and
                 // OnPaint derives the handle from it.
-                int visibleBars = (int)Math.Floor((double)this.Width / barWidth);
-                int offsetMax = (int)((MyBars.Count - visibleBars) * barWidth);
                 // Converts the mouse movement on the track into content pixels using the ratio of
                 // total content width to track width. For example, 40 slots of 20 px is 800 px of
                 // content on a 400 px track, so a 10 px drag scrolls 20 px.
@@ -255,7 +260,7 @@ namespace Solrenor.Controls
                 int vOffset = mouseDownOffset + ScrollBarOffset;
                 if (vOffset < 0) { vOffset = 0; }
                 // The upper clamp is applied last, so it wins over the zero clamp.
-                if (vOffset > offsetMax) { vOffset = offsetMax; }
+                if (vOffset > OffsetMax) { vOffset = OffsetMax; }
                 if (offset != vOffset) { redraw = true; offset = vOffset; }
             }
 
