@@ -198,9 +198,7 @@ namespace Solrenor.UnitWindow
                     if (me.AccessRights.First() != KAV.KavElement.AccessType.ReadWrite)
                         lvi2.ForeColor = System.Drawing.SystemColors.GrayText;
                     lvi2.Tag = identifier;
-                    lvAlarms.ItemChecked -= lvAlarm_ItemChecked;
-                    lvi2.Checked = Value;
-                    lvAlarms.ItemChecked += lvAlarm_ItemChecked;
+                    SetCheckedQuietly(lvi2, Value);
                     lvi2.UseItemStyleForSubItems = false;
                     lvi2.SubItems[1].ForeColor = System.Drawing.Color.Red;
                     MyChangeFunct(me.GetVariableNames, me.OldValue, lvi2.Checked.ToString());
@@ -367,11 +365,18 @@ namespace Solrenor.UnitWindow
 
             // Reverts the tick when any relay refused the change.
             if (!shouldCommit)
-            {
-                lvAlarms.ItemChecked -= lvAlarm_ItemChecked;
-                e.Item.Checked = !e.Item.Checked;
-                lvAlarms.ItemChecked += lvAlarm_ItemChecked;
-            }
+                SetCheckedQuietly(e.Item, !e.Item.Checked);
+        }
+
+        /// <summary>
+        /// Sets a row's tick without raising lvAlarm_ItemChecked, so a load or a revert is not
+        /// taken for a user's change.
+        /// </summary>
+        private void SetCheckedQuietly(ListViewItem item, bool value)
+        {
+            lvAlarms.ItemChecked -= lvAlarm_ItemChecked;
+            item.Checked = value;
+            lvAlarms.ItemChecked += lvAlarm_ItemChecked;
         }
 
         protected override void Dispose(bool disposing)
