@@ -104,7 +104,7 @@ namespace Comms
 				blocks = raw_blocks.ToArray();
 				// Set to one less than the first block's ID so Next() accepts the first block as
 				// the expected successor.
-				currentBlockID = (byte)(blocks.First().First() - 1);
+				if (blocks.Length > 0) currentBlockID = (byte)(blocks.First().First() - 1);
 				pendingObjects.Clear();
 				conversionErrors.Clear();
 
@@ -147,7 +147,7 @@ namespace Comms
 				DateTime dt = new DateTime((Int64)raw, DateTimeKind.Utc);
 				// timeAtZero is the wall-clock time at uptime zero. Each entry's time is
 				// timeAtZero plus its uptime in seconds.
-				timeAtZero = dt - new TimeSpan(time.time * 10000000);
+				timeAtZero = dt - new TimeSpan(time.time * 10000000L);
 				return true;
 			}
 			timeAtZero = new DateTime(1, 1, 1, 0, 0, 0, DateTimeKind.Unspecified);
@@ -220,6 +220,8 @@ namespace Comms
 					bP = 1;
 					continue;
 				}
+				// A zero oid is 2 bytes of padding, as in Next().
+				if (tid == 0x0000) continue;
 				if (tid == stop) return null;
 				uint tud = BitConverter.ToUInt32(blocks[bN], bP);
 				bP += 4;
@@ -265,7 +267,7 @@ namespace Comms
 				if (userName == null) this.userName = "system";
 				timeValid = true;
 				// time is epocTime plus upTime seconds, assuming seconds at 10^7 ticks each.
-				time = epocTime + new TimeSpan(upTime * 10000000);
+				time = epocTime + new TimeSpan(upTime * 10000000L);
 				// An epoch of exactly 1970 means the device had no real clock.
 				upTimeValid = epocTime.CompareTo(new DateTime(1970, 1, 1, 0, 0, 0)) != 0;
 				// Times before 2000 are not real dates. They are instead packed as (boot << 32) |

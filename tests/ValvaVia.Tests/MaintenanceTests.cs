@@ -295,5 +295,20 @@ namespace ValvaVia.Tests
             Assert.Equal(start.AddSeconds(30), lab.time);
             Assert.Equal("hello", entries[6].value.String);
         }
+
+        [Fact]
+        public void PaddingAnEmptyLogAndUptimesOverSevenMinutesDecode()
+        {
+            Assert.Empty(Decode());
+            var start = new DateTime(2024, 5, 1, 12, 0, 0, DateTimeKind.Utc);
+            long seconds = (long)(start - new DateTime(1970, 1, 1)).TotalSeconds;
+            var entries = Decode(Block(0, Name("A"), new byte[2],   // padding before the boot record
+                Record("snmp.engineBoots", 0x03167201, 1, BitConverter.GetBytes(7)),
+                Record("0x8002", 500, 0, BitConverter.GetBytes(seconds).Take(6).ToArray()),   // the clock's date at uptime 500
+                Record("system.unitname", 1000, 0, Encoding.UTF8.GetBytes("Lab"))));
+
+            Assert.True(entries.All(x => x.boot == 7));
+            Assert.Equal(start.AddSeconds(500), entries.Last().time);
+        }
     }
 }
