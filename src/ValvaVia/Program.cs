@@ -338,7 +338,8 @@ namespace ValvaVia
                                         {
                                             Console.Write("Authentication Password: ");
                                             target.authPassword = ConsolePassword();
-                                            target.privPassword = Console.ReadLine();
+                                            Console.Write("Privacy Password: ");
+                                            target.privPassword = ConsolePassword();
                                         }
                                     }
                                     Console.WriteLine("config ready for clock at: {0}", target.info.RemoteAddress);
