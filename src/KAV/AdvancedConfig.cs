@@ -241,7 +241,8 @@ namespace KAV
 
         /// <summary>
         /// Reads an attribute-value config into result; key is the password of the encrypted
-        /// lines (null asks for one with NEED_KEY).
+        /// lines (null or a wrong one asks for one with NEED_KEY, as BulkConfig.LoadTXT asks again
+        /// only on NEED_KEY).
         /// </summary>
         public static ReadResult ReadAVP(ObjectMetadata metadata, string key, ClockConnectionInfo target, int targetCount, KavSet result, Stream input)
         {
@@ -284,7 +285,7 @@ namespace KAV
                         byte[] plain = decrypt(key, parts[0], parts[1], parts[2], parts[3]);
                         if (plain == null)
                         {
-                            return ReadResult.BAD_KEY;
+                            return ReadResult.NEED_KEY;
                         }
                         // The decrypted lines are read in place of this one.
                         lines.InsertRange(i + 1, Encoding.UTF8.GetString(plain).Split('\n').Where(x => x.Length > 0));

@@ -173,10 +173,8 @@ namespace Solrenor.Config
                             {
                                 FilePasswords = new Dictionary<string, string>();
                             }
-                            // Add throws if the file already has a saved password; reaching here
-                            // needs usedFileConfigKey set or no saved entry, and a repeated prompt
-                            // for the same file would throw.
-                            FilePasswords.Add(filename, configKey);
+                            // A repeated prompt for the same file replaces its saved password.
+                            FilePasswords[filename] = configKey;
                         }
                     }
                     else
@@ -486,11 +484,11 @@ namespace Solrenor.Config
             {
                 if (tmp.Bool)
                 {
-                    target.securityEnabled = true;
+                    target.securityDisabled = true;
                 }
                 else
                 {
-                    target.securityDisabled = true;
+                    target.securityEnabled = true;
                 }
             }
 
