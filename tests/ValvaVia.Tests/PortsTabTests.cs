@@ -71,6 +71,7 @@ namespace ValvaVia.Tests
                 TelecomPort telecom = editor.FindTabs<TelecomPort>().Single();
                 WindowTests.Find<ListBox>(ports, "portlistBox").SelectedItem = telecom;
                 Assert.True(telecom.Visible);
+                Assert.Contains("OUTPUT - P10-P12 - DC/AM IRIG-B - IRIG-B - Stream A - AM / DCLS", editor.FindTabs<AMIRIGPortNoConfig>().Select(x => x.PanelName));
                 WindowTests.Find<CheckBox>(editor.FindTabs<TelecomDataPort>("P15").Single(), "cbHiZ").Checked = true;
                 NetworkTabTests.Apply(editor);
                 Assert.True(set["telecoms.high_impedance_output.1"].Bool);

@@ -42,8 +42,8 @@ namespace Solrenor.UnitWindow
 			InitializeComponent();
 			MyName = name;
             portName = name;
-            // DCAM selects the DC output kind; otherwise this port reports AC, not IRIGB_AM.
-            outputKind = DCAM ? OutputKind.DC : OutputKind.AC;
+            // A DC/AM port is named as AM / DCLS IRIG-B; otherwise as AM IRIG-B.
+            outputKind = DCAM ? OutputKind.IRIGB_DCLS : OutputKind.IRIGB_AM;
 			MyUsesIrig = true;
 			MyStaticElements.Add("gbAMIRIG", new UserElement(1, null, null, new string[]{"output.irig.ieee1344_extensions.{0}"}, new Control[]{gbAMIRIG}));
 			MyStaticElements.Add("cbSuppressWhen", new UserElement(1, new NewDispatcher(SetSuppressWhen), new NewFetcher(GetSuppressWhen), new string[]{"output.suppressible_outputs"}, new Control[]{cbSuppressWhen, lSuppressWhen}));

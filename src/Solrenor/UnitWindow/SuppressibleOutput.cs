@@ -22,9 +22,7 @@ namespace Solrenor.UnitWindow
             IRIGB_ALT_MM,
             STRING,
             IRIGB_AM,
-            IRIGB_ALT_AM,
-            AC,
-            DC
+            IRIGB_ALT_AM
         };
 
         protected bool isAM;
