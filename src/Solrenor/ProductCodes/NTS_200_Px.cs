@@ -69,8 +69,7 @@ namespace Solrenor.ProductCodes
                 tabControls.Add(new PulsePort(info[1].ToString(), config, change, 1, false, null));
             else
                 tabControls.Add(new DCLSIrigPort(info[1].ToString(), config, change, 1));
-            // P4/A gets the antenna_high alarm type here, not antenna_fail as on NTS_100_Px.
-            tabControls.Add(new AlarmNoConfigPort(info[2].ToString(), config, change, UserTabControl.AlarmType.antenna_high));
+            tabControls.Add(new AlarmNoConfigPort(info[2].ToString(), config, change, UserTabControl.AlarmType.antenna_fail));
             tabControls.Add(new AlarmNoConfigPort(info[3].ToString(), config, change, UserTabControl.AlarmType.non_holdover));
             tabControls.Add(new AlarmNoConfigPort(info[4].ToString(), config, change, UserTabControl.AlarmType.power_fail_a));
             tabControls.Add(new AlarmNoConfigPort(info[5].ToString(), config, change, UserTabControl.AlarmType.power_fail_b));
