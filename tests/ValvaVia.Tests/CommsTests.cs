@@ -189,6 +189,57 @@ namespace ValvaVia.Tests
         }
 
         [Fact]
+        public void AWrongPasswordForAnEncryptedTextConfigIsAskedForAgain()
+        {
+            using (var a = new StandIn())
+            {
+                string file = Path.Combine(TempDir(), "config.txt");
+                using (var f = File.Create(file))
+                {
+                    AdvancedConfig.WriteAVP(Metadata(), new List<KeyValuePair<string, KavElement>> { new KeyValuePair<string, KavElement>("snmp.sysContact", new KavElement(null, "hidden@example.org")) },
+                        new List<string> { "snmp.sysContact" }, "key", f);
+                }
+                var bulk = new BulkConfig(Metadata());
+                var answers = new Queue<string>(new[] { "wrong", "key" });
+                bulk.NeedConfigPassword += (s, e) => { e.Password = answers.Dequeue(); e.Cancel = false; };
+                Target(bulk, a.Address, "Password", file);
+
+                Assert.Empty(answers);
+                Assert.True(bulk.SendConfig(CancellationToken.None).Result);
+                Assert.Equal("hidden@example.org", ReadBack(a.Address)["snmp.sysContact"].String);
+            }
+        }
+
+        [Fact]
+        public void TheCommandLineBulkSendAsksForAHiddenPrivacyPassword()
+        {
+            using (var a = new StandIn())
+            {
+                string dir = TempDir();
+                File.WriteAllText(Path.Combine(dir, "two.txt"), "system.security_policy.password.count,2\n");
+                var twoPasswords = new BulkConfig(Metadata());
+                Target(twoPasswords, a.Address, "Password", Path.Combine(dir, "two.txt"));
+                twoPasswords.SendConfig(CancellationToken.None).Wait();
+                File.WriteAllText(Path.Combine(dir, "bulk.txt"), "system.unitname,Bulked\n");
+                // script gives the program a terminal, as its password prompts read keys.
+                var psi = new ProcessStartInfo("script", "-qec \"mono '" + Path.Combine(StandIn.Root, "bin", "ValvaVia.exe") + "' /b bulk.txt /t " + a.Address + "\" /dev/null")
+                { UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true, WorkingDirectory = dir };
+                psi.EnvironmentVariables["VALVAVIA_CLOCKS"] = a.Address;
+                string output;
+                using (var p = Process.Start(psi))
+                {
+                    p.StandardInput.Write("admin\rPassword\rPassword\r");
+                    p.StandardInput.Flush();
+                    output = p.StandardOutput.ReadToEnd();
+                    p.WaitForExit();
+                }
+
+                Assert.Contains("Privacy Password: ********", output);
+                Assert.Equal("Bulked", ReadBack(a.Address)["system.unitname"].String);
+            }
+        }
+
+        [Fact]
         public void AnEncryptedSectionIsSkippedWithoutAKey()
         {
             using (var a = new StandIn())
